@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// Keeps the Image fully opaque until showLogoDelay has passed, then fades it out and loads
+/// nextLevelName once alpha drops to 0.01 or below.
+/// </summary>
+public class ScreenFader : MonoBehaviour {
+
+	public string nextLevelName;
+	private Image image;	
+	public float fadeSpeed = 1.5f;
+	private Color32 colorWhite = new Color32(255, 255, 255, 0);
+	private Color32 colorBlack = new Color32(255, 255, 255, 255);
+	private bool up = true;
+	public float showLogoDelay = 5.0f;
+	
+	void Awake () {
+		image = GetComponent<Image>();
+		// Starts with alpha 0; the first Update frames pull it towards 255 while up is true.
+		image.color = colorWhite;
+		Invoke("ShowLogo", showLogoDelay);
+	}
+	
+	private void ShowLogo() {
+		up = false;
+	}
+
+	void Update () {
+		if(up) {
+			// The lerp factor grows with Time.time, so after the first second it is 1 or more and
+			// the colour jumps straight to the target.
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+		} else {
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			if(image.color.a <= 0.01f) {
+				//look it risks being inaccurate so just a quick sanity check to make sure our fade is finished 
+				if (nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
+					Application.LoadLevel(nextLevelName);
+				}
+			}
+		}
+	}
+}
