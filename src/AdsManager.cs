@@ -363,7 +363,11 @@ public class AdsManager : MonoBehaviour {
 	/// </summary>
 	void RewardUser() {
 		if (rewardedForMoney) {
-			GameObject.FindGameObjectWithTag ("MAIN").GetComponent<GameController> ().MoneyReward ();
+			GameObject main = GameObject.FindGameObjectWithTag ("MAIN");
+			if (main.GetComponent<GarageController> ())
+				main.GetComponent<GarageController> ().FreeCoinsReward ();
+			else
+				main.GetComponent<GameController> ().MoneyReward ();
 		}
 		else {
 			FindObjectOfType<Gasoline>().FuelReward();
@@ -417,7 +421,8 @@ public class AdsManager : MonoBehaviour {
 	}
 
 	void WaitAds(bool wait) {
-		FindObjectOfType<LevelLoader>().WaitAds (wait);
+		// Only the loading scene has a LevelLoader to hold.
+		FindObjectOfType<LevelLoader>()?.WaitAds (wait);
 	}
 
 	void ResetAdsTimer() {

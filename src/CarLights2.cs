@@ -136,7 +136,9 @@ public class CarLights2 : MonoBehaviour
 	}
 	public void OnLeftLight()
 	{
+		bool on = leftLightOn;
 		OffLeftRightLight();
+		leftLightOn = on;
 		// Pressing a turn signal during hazards calls Interactive to leave hazard mode, and
 		// forcing the flag false makes the toggle below switch this side on.
 		if(emergencyLightOn)
@@ -145,15 +147,16 @@ public class CarLights2 : MonoBehaviour
 			leftLightOn = false;
 		}
 		rightLightOn = false;
-		// Without hazards, pressing the same side again turns it off, since OffLeftRightLight
-		// already cleared it.
+		// Without hazards, pressing the same side again turns it off.
 		leftLightOn = !leftLightOn;
 		time = blinkDelay;
 	}
 	
 	public void OnRightLight()
 	{
+		bool on = rightLightOn;
 		OffLeftRightLight();
+		rightLightOn = on;
 		if(emergencyLightOn)
 		{
 			FindObjectOfType<Interactive>().EmergencLightOn();

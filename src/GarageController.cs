@@ -98,8 +98,8 @@ public class GarageController : MonoBehaviour
 	public void OnBtnShowRewardedVideo()
 	{
 		// игрок хочет посмотреть рекламу и получить монеты за это
-		if (AdsManager.Instance)
-			AdsManager.Instance.ShowAdsRewardMoney();
+		if (AdsManager.Instance && !AdsManager.Instance.ShowAdsRewardMoney())
+			guiController.ShowDialogNoVideo();
 	}
 
 	// кнопка "Выбрать"

@@ -52,6 +52,8 @@ public class GasStation : MonoBehaviour
 	void InPlace(bool inPlace)
 	{
 		carInPlace = inPlace;
+		if (!inPlace && pistolInCar)
+			TearOffGasStationPistol();
 	}
 	// Update is called once per frame
 	void Update () 

@@ -1,0 +1,270 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The menu scenes: ads bootstrap, logos, main menu, level select, loading screen and garage.
+public static class MenuScenes
+{
+	public static void Register(Dictionary<string, System.Action> scenes)
+	{
+		scenes["ads"] = Ads;
+		scenes["logo1"] = () => Logo(1);
+		scenes["logo2"] = () => Logo(2);
+		scenes["logo3"] = () => Logo(3);
+		scenes["menu2"] = Menu;
+		scenes["menu"] = Menu;
+		scenes["levels"] = Levels;
+		scenes["loading"] = Loading;
+		scenes["garage"] = Garage;
+	}
+
+	static GameObject Canvas() { return new GameObject("Canvas", typeof(RectTransform)); }
+
+	static GameObject MainObj()
+	{
+		GameObject main = Build.Obj("MAIN");
+		main.tag = "MAIN";
+		return main;
+	}
+
+	// A button with its image; what its onClick sends is the host's `click`.
+	static GameObject Btn(string name, GameObject parent, bool active = true)
+	{
+		GameObject b = Build.Img(name, parent, "btn_" + name.ToLower(), active).gameObject;
+		b.AddComponent<Button>();
+		return b;
+	}
+
+	static GameObject Dialog(string name, GameObject parent, params string[] buttons)
+	{
+		GameObject d = Build.Img(name, parent, "dialog", false).gameObject;
+		foreach (string b in buttons)
+			Btn(b, d);
+		return d;
+	}
+
+	static void Ads()
+	{
+		AdsManager a = Build.Obj("AdsManager").AddComponent<AdsManager>();
+		a.market = Market.GooglePlay;
+		a.pubLink = "https://play.google.com/store/apps/developer?id=Example+Games";
+		a.bundleVersion = "1.0";
+		a.adcolonyAppId_GP = "acAppGP";
+		a.adcolonyZone_GP = "acZoneGP";
+		a.adcolonyZoneV4VC_GP = "acRewardGP";
+		a.adcolonyAppId_Amazon = "acAppAmazon";
+		a.adcolonyZone_Amazon = "acZoneAmazon";
+		a.adcolonyZoneV4VC_Amazon = "acRewardAmazon";
+		a.adcolonyAppId_AppStore = "acAppIOS";
+		a.adcolonyZone_AppStore = "acZoneIOS";
+		a.adcolonyZoneV4VC_AppStore = "acRewardIOS";
+		a.unityadsGameId_GP = "1000001";
+		a.unityadsZoneV4VC_GP = "rewardedVideoZone";
+		a.unityadsGameId_AppStore = "1000002";
+		a.unityadsZoneV4VC_AppStore = "rewardedVideoZone";
+		a.levelName = "logo1";
+		a.autoLoadNextScene = true;
+	}
+
+	// Each logo scene shows one image and loads the next.
+	static void Logo(int n)
+	{
+		GameObject logo = Build.Img("Logo", Canvas(), "logo" + n).gameObject;
+		if (n == 1) {
+			ScreenFader f = logo.AddComponent<ScreenFader>();
+			f.nextLevelName = "logo2";
+			f.showLogoDelay = 2;
+		} else if (n == 2) {
+			ScreenFader1 f = logo.AddComponent<ScreenFader1>();
+			f.nextLevelName = "logo3";
+			f.showLogoDelay = 2;
+		} else {
+			ScreenFader2 f = logo.AddComponent<ScreenFader2>();
+			f.color = new Color(1, 1, 1, 0);
+			f.delay = 1;
+			f.nextLevelName = "menu2";
+		}
+	}
+
+	static void Menu()
+	{
+		GameObject main = MainObj();
+		GameObject canvas = Canvas();
+		Build.Img("Background", canvas, "menu_bg");
+		GameObject quit = Dialog("QuitDialog", canvas, "Yes", "No");
+		quit.AddComponent<BringToTop>();
+		Btn("Play", canvas).AddComponent<GuiDoScale>().scale = new Vector3(0.1f, 0.1f, 0);
+		foreach (string b in new[] { "FreeRide", "Garage", "More", "Rate", "Join", "Join2", "Exit" })
+			Btn(b, canvas);
+
+		MainMenuController m = main.AddComponent<MainMenuController>();
+		m.playLevel = "levels";
+		m.freeRideLevel = "loading";
+		m.garageLevel = "garage";
+		m.bundleIdentifier = "com.example.citycar";
+		m.socialGroupLink = "https://www.facebook.com/examplegames";
+		m.socialGroupLink2 = "https://vk.com/examplegames";
+		m.quitGui = quit;
+		main.AddComponent<AdsRunAtStart>().loc = Location.MainMenu;
+		main.AddComponent<ExitByEscBtn>();
+
+		GameObject controls = Build.Ui("Controls", canvas);
+		ToggleControls tc = controls.AddComponent<ToggleControls>();
+		tc.toggleGSensor = Tgl("GSensor", controls);
+		tc.toggleArrows = Tgl("Arrows", controls);
+		tc.toggleWheel = Tgl("Wheel", controls);
+		Btn("OK", controls);
+
+		// the slider runs between x = -200 and 200 (left limit > right limit)
+		GameObject more = Build.Ui("MoreGames", canvas);
+		GameObject slider = Build.Ui("Slider", more);
+		MoreGamesGui mg = more.AddComponent<MoreGamesGui>();
+		mg.moveSlider = true;
+		mg.slider = slider.transform;
+		mg.leftSliderLimit = 200;
+		mg.rightSliderLimit = -200;
+		mg.sliderSpeed = 100;
+		mg.buttons = new[] { Btn("App0", slider), Btn("App1", slider), Btn("App2", slider) };
+		for (int i = 0; i < 3; i++)
+			mg.buttons[i].transform.localPosition = new Vector3(i * 250, 0, 0);
+		mg.appBundleIdentifier = new[] { "com.example.parking", "com.example.drift", "" };
+
+		GameObject glow = Build.Obj("Glow", null, 0, 1, 5);
+		glow.AddComponent<SpriteRenderer>().sprite = Build.Sprite("glow");
+		glow.AddComponent<FadeDisplay>();
+	}
+
+	static GameObject Tgl(string name, GameObject parent)
+	{
+		GameObject t = Build.Ui(name, parent);
+		t.AddComponent<Toggle>();
+		return t;
+	}
+
+	static void Levels()
+	{
+		GameObject main = MainObj();
+		GameObject canvas = Canvas();
+		SelectLevelController s = main.AddComponent<SelectLevelController>();
+		s.selectLevelLbl = Build.Label("SelectLbl", canvas, "Select level").gameObject;
+		s.loadingLbl = Build.Label("LoadingLbl", canvas, "Loading...", false).gameObject;
+		LevelBtn("Level1", canvas, -200, "race1", "");
+		LevelBtn("Level2", canvas, 200, "race2", "race1");
+	}
+
+	static void LevelBtn(string name, GameObject parent, float x, string level, string openedBy)
+	{
+		GameObject b = Btn(name, parent);
+		b.tag = "LevelButton";
+		b.transform.localPosition = new Vector3(x, 50, 0);
+		Level l = b.AddComponent<Level>();
+		l.levelName = level;
+		l.isLocked = openedBy != "";
+		l.openingLevelName = openedBy;
+		Build.Img("Lock", b, "lock");
+	}
+
+	static void Loading()
+	{
+		Build.Label("Loading", Canvas(), "Loading...");
+		GameObject loader = Build.Obj("Loader");
+		LevelLoader l = loader.AddComponent<LevelLoader>();
+		l.delay = 2;
+		l.readLevelFromPrefs = false;
+		l.levelName = "city";
+		loader.AddComponent<AdsRunAtStart>().loc = Location.Loading;
+	}
+
+	static void Garage()
+	{
+		GameObject main = MainObj();
+		GameObject canvas = Canvas();
+		GarageGUIController gui = main.AddComponent<GarageGUIController>();
+		gui.moneyTxt = Build.Label("Money", canvas, "0");
+		foreach (string b in new[] { "Prev", "Next", "Exit", "FreeCoins" })
+			Btn(b, canvas);
+		gui.selectBtn = Btn("Select", canvas);
+		gui.selectLbl = Build.Label("Selected", canvas, "selected").gameObject;
+		gui.priceLbl = Build.Label("Price", canvas).gameObject;
+		gui.buyBtn = Btn("Buy", canvas);
+		gui.lockIcon = Build.Img("Lock", canvas, "lock").gameObject;
+		gui.dialogBuying = Dialog("DialogBuying", canvas, "Yes", "No");
+		gui.dialogNoMoney = Dialog("DialogNoMoney", canvas, "OK");
+		gui.dialogNoVideo = Dialog("DialogNoVideo", canvas, "OK");
+		gui.dialogFreeCoins = Dialog("DialogFreeCoins", canvas, "Video", "Close");
+		PlayerMoney pm = main.AddComponent<PlayerMoney>();
+		pm.withSound = true;
+		pm.preface = "$";
+		AdsPeriodically ap = main.AddComponent<AdsPeriodically>();
+		ap.loc = Location.Garage;
+		ap.timeToShowAds = 30;
+
+		// TuningController2's panels: a button per category of Cars.Tunable, a cell per part (+1 for the original), the colours
+		TuningController2 t2 = Build.Obj("Tuning").AddComponent<TuningController2>();
+		t2.isGarage = true;
+		t2.categoriesPanel = Panel("Categories", canvas, "Spoiler", "Stripes", "Height", "Rims").transform;
+		t2.partsPanel = Panel("Parts", canvas, "Cell0", "Cell1").transform;
+		t2.colorPanel = Panel("Colors", canvas, "Red", "Blue", "Green").transform;
+
+		GameObject root = Build.Obj("Cars");
+		GameObject[] cars = { Cars.Tunable("Car1", root), Cars.Tunable("Car2", root), Cars.Tunable("Car3", root) };
+		int[] prices = { 0, 500, 5000 };
+		for (int i = 0; i < 3; i++) {
+			CarLocked l = cars[i].AddComponent<CarLocked>();
+			l.carLocked = i > 0;
+			l.carPrice = prices[i];
+		}
+		GarageController g = main.AddComponent<GarageController>();
+		g.cars = cars;
+		g.tuningCtrl2 = t2;
+
+		GameObject cam = Build.Obj("Camera", null, 0, 0.5f, -1.4f);
+		cam.tag = "MainCamera";
+		cam.transform.rotation = Quaternion.Euler(20, 0, 0);
+		cam.AddComponent<Camera>();
+		MouseOrbitImproved orbit = cam.AddComponent<MouseOrbitImproved>();
+		orbit.useTouch = true;
+		orbit.target = cars[0].transform;
+		orbit.pinchSpeed = 1;
+		orbit.distance = 1.5f;
+		orbit.minDistance = 1;
+		orbit.maxDistance = 3;
+
+		// the older tuning by car index: two bumpers for car 0 (one textured), one for car 1
+		GameObject old = Build.Ui("OldTuning", canvas);
+		TuningController tc = Build.Obj("TuningCtrl").AddComponent<TuningController>();
+		tc.categories = new[] { "Bumpers", "Skirts", "Hoods", "Roofs", "Exhausts" };
+		tc.categoriesPanel = Panel("Categories", old, tc.categories).transform;
+		tc.partsPanel = Panel("Parts", old, "Cell0", "Cell1", "Cell2", "Cell3").transform;
+		tc.tuningPart = new[] {
+			Def(0, 0, 0, Part("BumperSport", null)),
+			Def(0, 1, 0, Part("BumperCarbon", "carbon")),
+			Def(0, 2, 1, Part("BumperWide", null))
+		};
+	}
+
+	static GameObject Panel(string name, GameObject parent, params string[] buttons)
+	{
+		GameObject p = Build.Ui(name, parent);
+		foreach (string b in buttons)
+			Btn(b, p);
+		return p;
+	}
+
+	static TuningDef Def(int category, int part, int car, Transform prefab)
+	{
+		return new TuningDef { categoryIndex = category, partIndex = part, carIndex = new[] { car }, prefab = new[] { prefab }, icon = Build.Sprite("icon_" + prefab.name.ToLower()) };
+	}
+
+	// A part prefab with a mesh; a material without texture takes the car's.
+	static Transform Part(string name, string texture)
+	{
+		GameObject p = Engine.Prefab(name);
+		p.AddComponent<MeshFilter>();
+		Material m = Build.Mat(name.ToLower());
+		if (texture != null)
+			m.mainTexture = Build.Tex(texture);
+		p.AddComponent<MeshRenderer>().material = m;
+		return p.transform;
+	}
+}
