@@ -69,12 +69,13 @@ public static class Engine
 		Time.t += Time.deltaTime;
 		Time.lvl += Time.deltaTime;
 		Time.real += dt;
-		Physics.Step();
+		// Start comes before a script's first physics message, as in the engine.
 		foreach (MonoBehaviour m in Scripts())
 			if (m.on && !m.started) {
 				m.started = true;
 				if (m.Call("Start") is IEnumerator e) m.StartCoroutine(e);
 			}
+		Physics.Step();
 		foreach (MonoBehaviour m in Scripts())
 			if (m.on && m.started) m.Call("Update");
 		foreach (MonoBehaviour m in Scripts())

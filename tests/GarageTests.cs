@@ -1,0 +1,169 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Game;
+
+public class GarageTests
+{
+	static GameObject F(string p) => Engine.Find(p);
+	static bool On(string p) => F(p).activeSelf;
+	static string Txt(string p) => F(p).GetComponent<Text>().text;
+	static Material Mat(string p) => F(p).GetComponent<Renderer>().material;
+
+	[Fact]
+	public void GarageCars()
+	{
+		Start("garage");
+		Do("wait 0.1");
+		Assert.True(On("Canvas/Selected"));
+		Do("click MAIN OnBtnPrev");
+		Assert.True(On("Cars/Car3"));
+		Do("click MAIN OnBtnNext");
+		Assert.True(On("Cars/Car1"));
+		Do("click MAIN OnBtnNext");
+		Assert.False(On("Cars/Car1"));
+		Assert.Equal("price : 500", Txt("Canvas/Price"));
+		Assert.True(On("Canvas/Lock") && On("Canvas/Buy") && !On("Canvas/Select"));
+		Do("click MAIN OnBtnBuy");
+		Assert.True(On("Canvas/DialogNoMoney"));
+		Do("click MAIN FreeCoinsReward");
+		Do("click MAIN OnBtnBuy");
+		Assert.True(On("Canvas/DialogBuying"));
+		Do("click MAIN PlayerBuyCar");
+		Assert.Equal("$500", Txt("Canvas/Money"));
+		Assert.True(!On("Canvas/Lock") && On("Canvas/Select"));
+		Do("click MAIN OnBtnSelect");
+		Assert.True(On("Canvas/Selected") && !On("Canvas/Select"));
+		Engine.Load("garage");
+		Do("wait 0.1");
+		Assert.True(On("Cars/Car2") && On("Canvas/Selected") && !On("Canvas/Lock"));
+		Assert.Contains("Loaded scene menu2", Do("key escape"));
+	}
+
+	[Fact]
+	public void Money()
+	{
+		Start("garage");
+		Text t = F("Canvas/Money").GetComponent<Text>();
+		Color c = t.color;
+		Do("click MAIN FreeCoinsReward");
+		Assert.Equal("$1000", t.text);
+		Assert.Equal(new Color(1, 0, 0, 0.5f), t.color);
+		Do("wait 1.1");
+		Assert.Equal(c, t.color);
+		F("MAIN").GetComponent<PlayerMoney>().AddMoney(5, true);
+		Assert.Contains("coin_bay, playing True", Do("show MAIN"));
+	}
+
+	[Fact]
+	public void SavedMoneyNeedsItsCheck()
+	{
+		Start("garage");
+		PlayerPrefs.SetInt("money", 700);
+		PlayerPrefs.SetString("moneyVerify", Utilities.Md5Sum("700"));
+		Engine.Load("garage");
+		Do("wait 0.1");
+		Assert.Equal("$700", Txt("Canvas/Money"));
+		PlayerPrefs.SetString("moneyVerify", "bad");
+		Engine.Load("garage");
+		Do("wait 0.1");
+		Assert.Equal("$0", Txt("Canvas/Money"));
+		Assert.Equal(0, PlayerPrefs.GetInt("money"));
+	}
+
+	[Fact]
+	public void Tuning()
+	{
+		Start("garage");
+		Do("wait 0.1");
+		Do("click Tuning OnBtnCategory 0");
+		Assert.Equal("icon_spoiler", F("Canvas/Parts/Cell1").GetComponent<Image>().sprite.name);
+		Assert.True(On("Canvas/Parts/Cell1"));
+		Do("click Tuning OnBtnPart 0");
+		Assert.False(On("Cars/Car1/Spoiler"));
+		Assert.Same(Mat("Cars/Car1"), Mat("Cars/Car1/SpoilerSport(Clone)/Wing"));
+		Do("click Tuning OnBtnColor 1");
+		Assert.Equal(Color.blue, Mat("Cars/Car1").color);
+		foreach (var (c, p) in new[] { (3, 0), (5, 0), (7, 0) }) {
+			Do("click Tuning OnBtnCategory " + c);
+			Do("click Tuning OnBtnPart " + p);
+		}
+		void Tuned(string car)
+		{
+			Assert.Equal(Color.blue, Mat(car + "/SpoilerSport(Clone)").color);
+			Assert.Equal("stripes", Mat(car + "/Hood").mainTexture.name);
+			Assert.Equal("chrome", Mat(car + "/Rims").name);
+			Assert.Equal(0.2f, F(car + "/Wheel0").transform.localPosition.y, 3);
+			Assert.Equal(0.1f, F(car).transform.localPosition.y, 3);
+		}
+		Tuned("Cars/Car1");
+		Assert.Contains("Loaded scene menu2", Do("click MAIN OnBtnExit"));
+		Engine.Load("garage");
+		Do("wait 0.1");
+		Tuned("Cars/Car1");
+		Engine.Load("city");
+		Do("wait 0.1");
+		Tuned("PlayerCar/Car1");
+		Assert.Equal("Wing", Assert.Single(F("PlayerCar").GetComponent<Vehicle>().deformMeshes).name);
+	}
+
+	[Fact]
+	public void TuningCategoriesRules()
+	{
+		Start("garage");
+		Do("wait 0.1");
+		CarParts parts = F("Cars/Car1").GetComponent<CarParts>();
+		parts.lowRides[0].categoryIndex = 4;
+		Do("click Tuning OnBtnCategory 5");
+		Assert.Equal("icon_low", F("Canvas/Parts/Cell1").GetComponent<Image>().sprite.name);
+		Do("click Tuning OnBtnCategory 0");
+		Do("click Tuning OnBtnPart 0");
+		Material own = new Material();
+		F("Cars/Car1/SpoilerSport(Clone)/Wing").GetComponent<Renderer>().material = own;
+		Do("click Tuning OnBtnColor 2");
+		Assert.Equal(Color.green, own.color);
+		Do("click Tuning OnBtnPart -1");
+		Assert.True(On("Cars/Car1/Spoiler"));
+		Assert.Null(F("Cars/Car1/SpoilerSport(Clone)"));
+	}
+
+	[Fact]
+	public void TuningByCar()
+	{
+		Start("garage");
+		Do("wait 0.1");
+		Do("click TuningCtrl OnBtnCategory 0");
+		Assert.Contains("Cell0, Cell1, Cell2, Cell3 (hidden)", Do("show Canvas/OldTuning/Parts"));
+		Do("click TuningCtrl OnBtnPart 0");
+		Assert.Equal("paint", Mat("BumperSport(Clone)").name);
+		Do("click TuningCtrl OnBtnPart 1");
+		Assert.Null(F("BumperSport(Clone)"));
+		Assert.Equal("carbon", Mat("BumperCarbon(Clone)").mainTexture.name);
+		Do("click TuningCtrl SetCurCarIndex 1");
+		Do("click TuningCtrl OnBtnCategory 0");
+		Assert.Contains("Cell0, Cell1 (hidden), Cell2 (hidden), Cell3", Do("show Canvas/OldTuning/Parts"));
+	}
+
+	[Fact]
+	public void GarageCamera()
+	{
+		Start("garage");
+		Transform cam = F("Camera").transform;
+		Do("wait 1");
+		float yaw = cam.eulerAngles.y;
+		Assert.InRange(yaw, 10, 12);
+		Do("drag 10 0");
+		float d = cam.eulerAngles.y;
+		Assert.InRange(d - yaw, 35, 35.4f);
+		Do("wait 4.8");
+		Assert.Equal(d, cam.eulerAngles.y);
+		Do("wait 0.4");
+		Assert.True(cam.eulerAngles.y > d + 1);
+		Do("drag 0 100");
+		Assert.Equal(10, cam.eulerAngles.x, 1);
+		Do("drag 0 -200");
+		Assert.Equal(80, cam.eulerAngles.x, 1);
+		Do("pinch 10");
+		Assert.Equal(2.5f, F("Camera").GetComponent<MouseOrbitImproved>().distance, 3);
+	}
+}
