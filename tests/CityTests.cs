@@ -12,7 +12,7 @@ public class CityTests
 			Game.Do(c);
 	}
 
-	static void Has(string path, params string[] parts)
+	internal static void Has(string path, params string[] parts)
 	{
 		string s = Game.Do("show " + path);
 		foreach (string p in parts)

@@ -1,16 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static CityTests;
 
 public class RaceTests
 {
-	static void Has(string path, params string[] parts)
-	{
-		string s = Game.Do("show " + path);
-		foreach (string p in parts)
-			Assert.Contains(p, s);
-	}
-
 	static string Timer() => Engine.Find("Canvas/TimerTxt").GetComponent<Text>().text;
 
 	[Fact]
