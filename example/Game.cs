@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Text;
+using ChartboostSDK;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 
 // The host: builds the scenes, runs frames of 1/30 s and plays one typed command at a time.
@@ -11,15 +14,31 @@ public static class Game
 	const float Dt = 1f / 30;
 	static StringBuilder shown;
 
-	public static void Start(string scene = "ads")
+	// prefsFile: the saved preferences to start with, as a device keeps them between runs.
+	public static void Start(string scene = "ads", string prefsFile = null)
 	{
 		Engine.Reset();
 		if (Engine.scenes.Count == 0) {
 			MenuScenes.Register(Engine.scenes);
 			CityScenes.Register(Engine.scenes);
 		}
+		if (prefsFile != null && File.Exists(prefsFile))
+			foreach (string line in File.ReadAllLines(prefsFile)) {
+				string[] p = line.Split('\t', 3);
+				Engine.prefs[p[1]] = p[0] == "int" ? int.Parse(p[2], CultureInfo.InvariantCulture)
+					: p[0] == "float" ? float.Parse(p[2], CultureInfo.InvariantCulture) : (object)p[2];
+			}
 		Engine.Load(scene);
 		Engine.Frame(Dt);
+	}
+
+	// One line a key: its kind (int, float or string), the key and the value, tab-separated.
+	public static void SavePrefs(string prefsFile)
+	{
+		List<string> lines = new List<string>();
+		foreach (KeyValuePair<string, object> p in Engine.prefs)
+			lines.Add((p.Value is int ? "int" : p.Value is float ? "float" : "string") + "\t" + p.Key + "\t" + Value(p.Value));
+		File.WriteAllLines(prefsFile, lines);
 	}
 
 	public static string Do(string command)
@@ -49,6 +68,13 @@ public static class Game
 			return;
 		case "prefs":
 			Prefs();
+			return;
+		case "ads":
+			// whether the ad networks have an ad to give
+			if (a[1] != "on" && a[1] != "off")
+				break;
+			AdColony.videoReady = AdColony.v4vcReady = Chartboost.interstitialReady = Chartboost.rewardedVideoReady
+				= Advertisement.ready = UnityAdsHelper.ready = a[1] == "on";
 			return;
 		case "key":
 			if (a[1] != "escape")
@@ -85,32 +111,32 @@ public static class Game
 			Show(go, a[1]);
 			return;
 		case "click":
+			// as a finger presses it: only a shown, interactable button or toggle, running what
+			// the scene wired to it
 			Button b = go.GetComponent<Button>();
-			if (!go.activeInHierarchy || (b != null && !b.interactable)) {
+			Toggle tg = go.GetComponent<Toggle>();
+			if (!go.activeInHierarchy || (b == null ? tg == null : !b.interactable)) {
 				Print(a[1] + " cannot be pressed");
 				return;
 			}
-			int n;
-			if (a[2] == "SetActive") // an onClick entry that shows or hides the object itself
-				go.SetActive(a[3] == "1" || a[3] == "true");
-			else if (a.Length < 4)
-				go.SendMessage(a[2]);
-			else if (int.TryParse(a[3], out n))
-				go.SendMessage(a[2], n);
-			else if (bool.TryParse(a[3], out bool on))
-				go.SendMessage(a[2], on);
-			else
-				go.SendMessage(a[2], a[3]);
+			if (b != null)
+				b.onClick.Invoke();
+			else {
+				tg.isOn = true;
+				tg.onValueChanged.Invoke();
+			}
 			break;
 		case "touch":
+			// the camera looks along +z from where the tap at X, Y lands on the object
 			Camera cam = Camera.main;
 			if (cam == null) {
 				Print("No main camera");
 				return;
 			}
-			cam.transform.position = go.transform.position + new Vector3(0, 0, -0.5f);
+			Vector2 at = a.Length > 3 ? new Vector2(F(a[2]), F(a[3])) : centre;
 			cam.transform.rotation = Quaternion.Euler(0, 0, 0);
-			Engine.touches.Add(new Touch { phase = TouchPhase.Began, position = centre });
+			cam.transform.position = go.transform.position - cam.ScreenPointToRay(at).direction * 0.5f;
+			Engine.touches.Add(new Touch { phase = TouchPhase.Began, position = at });
 			break;
 		case "move":
 			go.transform.position = new Vector3(F(a[2]), F(a[3]), F(a[4]));
@@ -152,7 +178,8 @@ public static class Game
 			Print("  toggle on " + tg.isOn);
 		Animator an = go.GetComponent<Animator>();
 		if (an != null)
-			Print("  animator StartAngry " + an.GetBool("StartAngry"));
+			foreach (KeyValuePair<string, bool> f in an.flags)
+				Print("  animator " + f.Key + " " + f.Value);
 		AudioSource au = go.GetComponent<AudioSource>();
 		if (au != null)
 			Print("  audio " + N(au.clip) + ", playing " + au.isPlaying);
@@ -166,8 +193,10 @@ public static class Game
 	static void Prefs()
 	{
 		foreach (string k in new SortedSet<string>(Engine.prefs.Keys))
-			Print(k + " = " + PlayerPrefs.GetString(k));
+			Print(k + " = " + Value(Engine.prefs[k]));
 	}
+
+	static string Value(object v) { return Convert.ToString(v, CultureInfo.InvariantCulture); }
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 	static string N(UnityEngine.Object o) { return o == null ? "none" : o.name; }

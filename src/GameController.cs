@@ -121,9 +121,11 @@ public class GameController : MonoBehaviour
 		rb.isKinematic = ended;
 	}
 
-	// From Checkpoints: the key Level reads to open the next level.
+	// From Checkpoints: the key Level reads to open the next level; too late once the time is out.
 	public void LevelComplete()
 	{
+		if (timer.GetTime() <= 0)
+			return;
 		timer.SaveTime();
 		PlayerPrefs.SetInt(Application.loadedLevelName + "Complete", 1);
 		gui.ShowMessage(Strings.playerWin);

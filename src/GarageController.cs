@@ -4,6 +4,7 @@ public class GarageController : MonoBehaviour
 {
 	public GameObject[] cars;
 	public TuningController2 tuningCtrl2;
+	public TuningController tuningCtrl;
 	private int curCarIndex;							// индекс текущей выбранной машины 
 	private int selCarIndex;							// индекс выбранной машины
 
@@ -122,6 +123,7 @@ public class GarageController : MonoBehaviour
 		// CheckCarLock reads curCarIndex rather than index, so callers must pass curCarIndex.
 		CheckCarLock();
 		tuningCtrl2.SetCurrentCar(cars[index].transform);
+		tuningCtrl.SetCurCarIndex(index);
 	}
 
 	// если машина заблокирована - показать GUI 

@@ -67,6 +67,7 @@ public class TuningController2 : MonoBehaviour {
 		
 		currentCar = car;
 		carParts = car.GetComponent<CarParts>();
+		curPartIndex = -2;
 		if (isGarage) {
 			// Locked cars, or cars without CarParts, get no tuning panels.
 			if (!car.GetComponent<CarLocked>().carLocked && carParts != null) {

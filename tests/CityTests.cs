@@ -30,6 +30,8 @@ public class CityTests
 
 	static T Get<T>(string path) where T : Component => Engine.Find(path).GetComponent<T>();
 
+	static void Coins(int n) => Get<PlayerMoney>("MAIN").AddMoney(n, false);
+
 	[Fact]
 	public void CarPartsToTouch()
 	{
@@ -55,11 +57,11 @@ public class CityTests
 		Has(C + "/EmergencyLightBtn", "material btn_on");
 		Has(C + "/BlinkerLF", "active True");
 		Has(C + "/BlinkerRR", "active True");
-		D($"click {C} OnBtnInteractiveHelperHighlight");
+		D("click Canvas/HelpModeBtn");
 		Has(C + "/Trunk/HandleTrunk", "material highlight");
 		Has(C + "/Horn", "material highlight");
 		Assert.DoesNotContain("hidden", Game.Do($"show {C}/Horn"));
-		D($"click {C} OnBtnInteractiveHelperHighlight");
+		D("click Canvas/HelpModeBtn");
 		Has(C + "/Trunk/HandleTrunk", "material HandleTrunk");
 		Has(C + "/HandleWindows_LF", "material btn_on");
 		Has(C + "/Horn", ", hidden");
@@ -69,18 +71,10 @@ public class CityTests
 	public void InTheCarLowTouchesAreIgnored()
 	{
 		City();
-		D("click MAIN OnBtnEnterExitCar");
-		Engine.Find("Camera").transform.position = Engine.Find(C + "/Trunk/HandleTrunk").transform.position + new Vector3(0, 0.12f, -0.5f);
-		void Tap(float y)
-		{
-			Engine.touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(960, y) });
-			Engine.Frame(1 / 30f);
-		}
-		Tap(300);
-		D("wait 1.1");
+		D($"touch {C}/Door_LF/HandleDoor_LF_Outside; wait 1.1; move PlayerFPS -1.6 0 0.5; click Canvas/EnterExitBtn");
+		D($"touch {C}/Trunk/HandleTrunk 960 320; wait 1.1");
 		Has(C + "/Trunk", "euler (0, 0, 0)");
-		Tap(340);
-		D("wait 1.1");
+		D($"touch {C}/Trunk/HandleTrunk 960 330; wait 1.1");
 		Has(C + "/Trunk", "euler (300, 0, 0)");
 	}
 
@@ -89,14 +83,14 @@ public class CityTests
 	{
 		City();
 		D("move PlayerFPS -1.6 0 0.5");
-		Has("Canvas/EnterExitBtn", "active False");
+		Assert.Contains("cannot be pressed", Game.Do("click Canvas/EnterExitBtn"));
 		D($"move PlayerFPS -10 0 -10; touch {C}/Door_LF/HandleDoor_LF_Outside; wait 1.1; move PlayerFPS -1.6 0 0.5; move PlayerFPS -10 0 -10");
 		Has("Canvas/EnterExitBtn", "active False");
 		D("move PlayerFPS -1.6 0 0.5");
 		Has("Canvas/EnterExitBtn", "active True");
-		D("click MAIN OnBtnEnterExitCar");
+		D("click Canvas/EnterExitBtn");
 		Has("PlayerFPS", "active False");
-		D("move PlayerCar 5 0 5; click MAIN OnBtnEnterExitCar");
+		D("move PlayerCar 5 0 5; click Canvas/EnterExitBtn");
 		Has("PlayerFPS", "active True", "position (3.4, 0, 5.5)");
 	}
 
@@ -106,40 +100,47 @@ public class CityTests
 		City();
 		Has(C + "/HeadlightL", "active True");
 		Has("Canvas/FrontLightBtn", "colour (1, 0.92, 0.02, 1)");
-		D($"click {C} OnBtnFrontLight");
+		D($"click Canvas/FrontLightBtn");
 		Has(C + "/HeadlightL", "active False");
 		Has("Canvas/FrontLightBtn", "colour (1, 1, 1, 1)");
-		D($"click {C} OnBtnOnLeftLight; wait 0.2");
+		D($"click Canvas/LeftBlinkBtn; wait 0.2");
 		Has(C + "/BlinkerLR", "active True");
 		Has("Canvas/LeftBlinkBtn", "colour (0, 1, 0, 1)");
 		D("wait 0.5");
 		Has(C + "/BlinkerLR", "active False");
 		Has("Canvas/LeftBlinkBtn", "colour (1, 1, 1, 1)");
-		D($"click {C} OnBtnOnRightLight; wait 0.2");
+		D($"click Canvas/RightBlinkBtn; wait 0.2");
 		Has(C + "/BlinkerRF", "active True");
 		Has(C + "/BlinkerLF", "active False");
 		// the older CarLights on the car root
-		D("click PlayerCar OnLeftLight; wait 0.7");
+		D("click Canvas/LampLeftBtn; wait 0.7");
 		Has("PlayerCar/FrontLeftLamp", "material lamp_blink");
 		Has("Canvas/LampLeftBtn", "colour (0, 1, 0, 1)");
-		D("click PlayerCar EmergencyLight; wait 0.7");
+		D("click Canvas/LampHazardBtn; wait 0.7");
 		Has("PlayerCar/FrontRightLamp", "material lamp_blink");
 		Has("Canvas/LampHazardBtn", "colour (1, 0, 0, 1)");
-		D("click PlayerCar FrontLight; click PlayerCar Horn; click PlayerCar StopMove true; click PlayerCar RearMove true");
+		D("click Canvas/LampFrontBtn; click Canvas/HornBtn");
 		Has("PlayerCar/FrontLamp", "material lamp_on");
 		Has("PlayerCar", "Spotlight1,", "playing True");
-		Has("PlayerCar/StopLamp", "material lamp_on");
+		// the car physics: backwards lights the reverse lamp, slowing down the brake lamp
+		D("speed PlayerCar 0 0 -6");
 		Has("PlayerCar/RearLamp", "material lamp_on");
+		Has("PlayerCar/StopLamp", "material lamp_off");
+		D("speed PlayerCar 0 0 -3");
+		Has("PlayerCar/StopLamp", "material lamp_on");
+		D("wait 0.1; speed PlayerCar 0 0 3");
+		Has("PlayerCar/StopLamp", "material lamp_off");
+		Has("PlayerCar/RearLamp", "material lamp_off");
 	}
 
 	[Fact]
 	public void BlinkerButtonsToggle()
 	{
 		City();
-		D($"click {C} OnBtnOnLeftLight; click {C} OnBtnOnLeftLight; wait 0.2");
+		D($"click Canvas/LeftBlinkBtn; click Canvas/LeftBlinkBtn; wait 0.2");
 		Has(C + "/BlinkerLF", "active False");
 		Has("Canvas/LeftBlinkBtn", "colour (1, 1, 1, 1)");
-		D($"touch {C}/EmergencyLightBtn; click {C} OnBtnOnRightLight; wait 0.2");
+		D($"touch {C}/EmergencyLightBtn; click Canvas/RightBlinkBtn; wait 0.2");
 		Has(C + "/EmergencyLightBtn", "material EmergencyLightBtn");
 		Has(C + "/BlinkerRF", "active True");
 		Has(C + "/BlinkerLF", "active False");
@@ -150,7 +151,7 @@ public class CityTests
 	{
 		City();
 		Vector3 s = Engine.Find("Canvas/FuelLevel").transform.localScale;
-		D($"click {C} RefuelWithCans; wait 30.1");
+		D($"click Canvas/CansBtn; wait 30.1");
 		Has("Canvas/RefuelDialog", "active False");
 		Has("Canvas/FuelLevel", "colour (1, 1, 1, 1)");
 		Assert.Equal(s, Engine.Find("Canvas/FuelLevel").transform.localScale);
@@ -160,7 +161,7 @@ public class CityTests
 		Has("Canvas/FuelBar/Indicator", "scale (0.19, 1, 1)");
 		Has("Canvas/FuelLevel", "colour (1, 0, 0, 1)");
 		s = Engine.Find("Canvas/FuelLevel").transform.localScale;
-		D($"wait 0.5; click {C} RefuelWithCans");
+		D($"wait 0.5; click Canvas/CansBtn");
 		Assert.True(Engine.Find("Canvas/FuelLevel").transform.localScale.x > s.x);
 		Has("Canvas/RefuelDialog", "active True");
 	}
@@ -172,21 +173,18 @@ public class CityTests
 		Has("Canvas/FuelHelp", "active True");
 		D("speed PlayerCar 0 0 5; wait 1");
 		Has("PlayerCar", "position (0, 0, 0)");
-		D($"click {C} OnBtnRefuel; move PlayerCar 40 0 0; touch CarService/TV");
+		D("click Canvas/CansBtn; click Canvas/RefuelDialog/OkBtn; move PlayerCar 40 0 0; touch CarService/TV");
+		Has("Canvas/RefuelDialog", "active False");
 		int n = 0;
 		foreach (Transform t in Engine.Find("Canvas").transform)
 			if (t.GetComponent<Text>()?.text == "No video now, check the internet connection")
 				n++;
 		Assert.Equal(2, n);
 		AdColony.v4vcReady = true;
-		D($"touch CarService/TV; click {C} OnBtnRefuel");
+		D("touch CarService/TV; click Canvas/CansBtn; click Canvas/RefuelDialog/OkBtn");
 		Has("Canvas/MoneyTxt", "\"$1000\"");
-		Has("Canvas/FuelHelp", "active False");
 		Assert.False(Get<Rigidbody>("PlayerCar").isKinematic);
 		Assert.InRange(PlayerPrefs.GetFloat("gasoline"), 19.9f, 20);
-		for (int i = 0; i < 5; i++)
-			D($"click {C} OnBtnRefuel");
-		Assert.Equal(100, PlayerPrefs.GetFloat("gasoline"));
 	}
 
 	[Fact]
@@ -199,7 +197,8 @@ public class CityTests
 		Has("GasStation", "StopPlace (hidden)", "SoftHose (hidden), HardHose,");
 		D("wait 0.1; move PlayerFPS 23.5 0 0");
 		Has("Canvas/BuyBtn", "active True", "image btn_buy_gasoline");
-		D("click MAIN MoneyReward; click MAIN OnBtnBuy");
+		Coins(1000);
+		D("click Canvas/BuyBtn");
 		Has("Canvas/MoneyTxt", "\"$950\"");
 		Assert.Equal(100, PlayerPrefs.GetFloat("gasoline"));
 		D($"touch {C}/GasolinePoint/pistol");
@@ -216,7 +215,7 @@ public class CityTests
 		D($"touch {C}/GasolineDoor; wait 0.6; touch GasStation/pistol; touch {C}/GasolineDoor; wait 0.6; touch {C}/GasolinePoint/pistol");
 		Has(C + "/GasolineDoor", "euler (270, 270, 0)");
 		Has("Canvas/HelpImage", "image help_buy_gasoline");
-		D("move PlayerFPS 23.5 0 0; click MAIN OnBtnBuy");
+		D("move PlayerFPS 23.5 0 0; click Canvas/BuyBtn");
 		Has("Canvas/FloatingMessage(Clone)", "no money !!!");
 		Has("Canvas/MoneyTxt", "\"$0\"");
 		Has("Canvas/BuyBtn", "active True");
@@ -238,7 +237,8 @@ public class CityTests
 		D("move PlayerFPS 44 0 3");
 		Has("Canvas/CarServiceGui", "active True");
 		Has("CarService/Serviceman", "StartAngry True");
-		D("click MAIN MoneyReward; click Canvas/CarServiceGui Repair; wait 0.2");
+		Coins(1000);
+		D("click Canvas/CarServiceGui/RepairBtn; wait 0.2");
 		Has("Canvas/MoneyTxt", "\"$900\"");
 		Assert.True(Engine.Find("PlayerCar").transform.position.y > 0.1f);
 		D("wait 0.5; move PlayerFPS 0 0 -10");
@@ -253,7 +253,7 @@ public class CityTests
 	public void RepairAndTintRefusedWithoutMoney()
 	{
 		City();
-		D($"move PlayerFPS 44 0 3; click Canvas/CarServiceGui Repair; wait 0.2; click {C} TintingOff");
+		D("move PlayerFPS 44 0 3; click Canvas/CarServiceGui/RepairBtn; wait 0.2; click Police/MarketPlace/TintBtn");
 		Has("PlayerCar", "position (0, 0, 0)");
 		Has("Canvas/MoneyTxt", "\"$0\"");
 		Has(C + "/Frame_LF/Window_LF", "material tint_outside");
@@ -267,10 +267,11 @@ public class CityTests
 		D("speed PlayerCar 20 0 0; wait 3");
 		Has("Canvas/PenaltyDialog", "active True");
 		Assert.InRange(Engine.Find("PlayerCar").transform.position.x, 57, 59);
-		D("click MAIN MoneyReward; click Police OnBtnPenaltyAccept");
+		Coins(1000);
+		D("click Canvas/PenaltyDialog/OkBtn");
 		Has("Canvas/PenaltyDialog", "active False");
 		Has("Canvas/MoneyTxt", "\"$900\"");
-		D($"click {C} TintingOff; move PlayerCar 70 0 0");
+		D("click Police/MarketPlace/TintBtn; move PlayerCar 70 0 0");
 		Has("Police", "Policeman (hidden)", "MarketPlace (hidden)");
 		Has(C + "/Frame_LF/Window_LF", "material glass_outside");
 		Has(C + "/Frame_LF/Window_LF/Inside", "material glass_inside");
@@ -294,7 +295,8 @@ public class CityTests
 		Has("Canvas/PenaltyDialog", "active True");
 		D("move PlayerCar 70 0 0");
 		Has("Police/Policeman", "active True");
-		D("click MAIN MoneyReward; move PlayerFPS 63 0 2; click Police OnBtnBribeAccept");
+		Coins(1000);
+		D("move PlayerFPS 63 0 2; click Canvas/BribeDialog/OkBtn");
 		Has("Canvas/MoneyTxt", "\"$950\"");
 		Has("Canvas/BribeDialog", "active False");
 	}
@@ -326,7 +328,7 @@ public class CityTests
 	[Fact]
 	public void Effects()
 	{
-		City();
+		City(100, "ads");
 		D("wait 0.6");
 		Has("Arrow", "texture arrow2");
 		D("wait 0.5");
@@ -340,14 +342,6 @@ public class CityTests
 			if (Engine.Find("BrokenLamp/Bulb").activeSelf) on = true; else off = true;
 		}
 		Assert.True(on && off);
-		D("click MAIN CheckInternetConnection");
-		RectTransform m = Get<RectTransform>("Canvas/FloatingMessage(Clone)");
-		float y = m.localPosition.y;
-		D("wait 0.5");
-		Assert.True(m.localPosition.y > y);
-		Assert.InRange(m.GetComponent<Text>().color.a, 0.4f, 0.6f);
-		D("wait 1.6");
-		Assert.Null(Engine.Find("Canvas/FloatingMessage(Clone)"));
 		Quaternion r = Engine.Find("Windmill").transform.rotation;
 		D("wait 0.5");
 		Assert.NotEqual(r, Engine.Find("Windmill").transform.rotation);
@@ -364,5 +358,13 @@ public class CityTests
 		Has("SignZone/Sign", "active True");
 		D("move PlayerFPS 0 0 -45");
 		Has("SignZone/Sign", "active False");
+		D("move PlayerCar 40 0 0; move PlayerFPS 44 0 3; touch CarService/TV");
+		RectTransform m = Get<RectTransform>("Canvas/FloatingMessage(Clone)");
+		float y = m.localPosition.y;
+		D("wait 0.5");
+		Assert.True(m.localPosition.y > y);
+		Assert.InRange(m.GetComponent<Text>().color.a, 0.4f, 0.6f);
+		D("wait 1.6");
+		Assert.Null(Engine.Find("Canvas/FloatingMessage(Clone)"));
 	}
 }

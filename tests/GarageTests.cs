@@ -16,23 +16,28 @@ public class GarageTests
 		Start("garage");
 		Do("wait 0.1");
 		Assert.True(On("Canvas/Selected"));
-		Do("click MAIN OnBtnPrev");
+		Do("click Canvas/Prev");
 		Assert.True(On("Cars/Car3"));
-		Do("click MAIN OnBtnNext");
+		Do("click Canvas/Next");
 		Assert.True(On("Cars/Car1"));
-		Do("click MAIN OnBtnNext");
+		Do("click Canvas/Next");
 		Assert.False(On("Cars/Car1"));
 		Assert.Equal("price : 500", Txt("Canvas/Price"));
 		Assert.True(On("Canvas/Lock") && On("Canvas/Buy") && !On("Canvas/Select"));
-		Do("click MAIN OnBtnBuy");
+		Assert.Contains("Canvas/Select cannot be pressed", Do("click Canvas/Select"));
+		Do("click Canvas/Buy");
 		Assert.True(On("Canvas/DialogNoMoney"));
-		Do("click MAIN FreeCoinsReward");
-		Do("click MAIN OnBtnBuy");
-		Assert.True(On("Canvas/DialogBuying"));
-		Do("click MAIN PlayerBuyCar");
+		Do("click Canvas/DialogNoMoney/OK");
+		F("MAIN").GetComponent<PlayerMoney>().AddMoney(1000, false);
+		Do("click Canvas/Buy");
+		Do("click Canvas/DialogBuying/No");
+		Assert.Equal("$1000", Txt("Canvas/Money"));
+		Do("click Canvas/Buy");
+		Do("click Canvas/DialogBuying/Yes");
+		Assert.False(On("Canvas/DialogBuying"));
 		Assert.Equal("$500", Txt("Canvas/Money"));
 		Assert.True(!On("Canvas/Lock") && On("Canvas/Select"));
-		Do("click MAIN OnBtnSelect");
+		Do("click Canvas/Select");
 		Assert.True(On("Canvas/Selected") && !On("Canvas/Select"));
 		Engine.Load("garage");
 		Do("wait 0.1");
@@ -46,7 +51,7 @@ public class GarageTests
 		Start("garage");
 		Text t = F("Canvas/Money").GetComponent<Text>();
 		Color c = t.color;
-		Do("click MAIN FreeCoinsReward");
+		F("MAIN").GetComponent<PlayerMoney>().AddMoney(1000, false);
 		Assert.Equal("$1000", t.text);
 		Assert.Equal(new Color(1, 0, 0, 0.5f), t.color);
 		Do("wait 1.1");
@@ -76,17 +81,17 @@ public class GarageTests
 	{
 		Start("garage");
 		Do("wait 0.1");
-		Do("click Tuning OnBtnCategory 0");
+		Do("click Canvas/Categories/Spoiler");
 		Assert.Equal("icon_spoiler", F("Canvas/Parts/Cell1").GetComponent<Image>().sprite.name);
 		Assert.True(On("Canvas/Parts/Cell1"));
-		Do("click Tuning OnBtnPart 0");
+		Do("click Canvas/Parts/Cell1");
 		Assert.False(On("Cars/Car1/Spoiler"));
 		Assert.Same(Mat("Cars/Car1"), Mat("Cars/Car1/SpoilerSport(Clone)/Wing"));
-		Do("click Tuning OnBtnColor 1");
+		Do("click Canvas/Colors/Blue");
 		Assert.Equal(Color.blue, Mat("Cars/Car1").color);
-		foreach (var (c, p) in new[] { (3, 0), (5, 0), (7, 0) }) {
-			Do("click Tuning OnBtnCategory " + c);
-			Do("click Tuning OnBtnPart " + p);
+		foreach (string c in new[] { "Stripes", "Height", "Rims" }) {
+			Do("click Canvas/Categories/" + c);
+			Do("click Canvas/Parts/Cell1");
 		}
 		void Tuned(string car)
 		{
@@ -97,7 +102,7 @@ public class GarageTests
 			Assert.Equal(0.1f, F(car).transform.localPosition.y, 3);
 		}
 		Tuned("Cars/Car1");
-		Assert.Contains("Loaded scene menu2", Do("click MAIN OnBtnExit"));
+		Assert.Contains("Loaded scene menu2", Do("click Canvas/Exit"));
 		Engine.Load("garage");
 		Do("wait 0.1");
 		Tuned("Cars/Car1");
@@ -114,17 +119,32 @@ public class GarageTests
 		Do("wait 0.1");
 		CarParts parts = F("Cars/Car1").GetComponent<CarParts>();
 		parts.lowRides[0].categoryIndex = 4;
-		Do("click Tuning OnBtnCategory 5");
+		Do("click Canvas/Categories/Height");
 		Assert.Equal("icon_low", F("Canvas/Parts/Cell1").GetComponent<Image>().sprite.name);
-		Do("click Tuning OnBtnCategory 0");
-		Do("click Tuning OnBtnPart 0");
+		Do("click Canvas/Categories/Spoiler");
+		Do("click Canvas/Parts/Cell1");
 		Material own = new Material();
 		F("Cars/Car1/SpoilerSport(Clone)/Wing").GetComponent<Renderer>().material = own;
-		Do("click Tuning OnBtnColor 2");
+		Do("click Canvas/Colors/Green");
 		Assert.Equal(Color.green, own.color);
-		Do("click Tuning OnBtnPart -1");
+		Do("click Canvas/Categories/Original");
 		Assert.True(On("Cars/Car1/Spoiler"));
 		Assert.Null(F("Cars/Car1/SpoilerSport(Clone)"));
+	}
+
+	[Fact]
+	public void SamePartOnTheNextCar()
+	{
+		Start("garage");
+		PlayerPrefs.SetInt("Car1Open", 1);
+		Do("wait 0.1");
+		Do("click Canvas/Categories/Spoiler");
+		Do("click Canvas/Parts/Cell1");
+		Do("click Canvas/Next");
+		Do("click Canvas/Categories/Spoiler");
+		Do("click Canvas/Parts/Cell1");
+		Assert.False(On("Cars/Car2/Spoiler"));
+		Assert.NotNull(F("Cars/Car2/SpoilerSport(Clone)"));
 	}
 
 	[Fact]
@@ -132,16 +152,18 @@ public class GarageTests
 	{
 		Start("garage");
 		Do("wait 0.1");
-		Do("click TuningCtrl OnBtnCategory 0");
+		Do("click Canvas/OldTuning/Categories/Bumpers");
 		Assert.Contains("Cell0, Cell1, Cell2, Cell3 (hidden)", Do("show Canvas/OldTuning/Parts"));
-		Do("click TuningCtrl OnBtnPart 0");
+		Do("click Canvas/OldTuning/Parts/Cell1");
 		Assert.Equal("paint", Mat("BumperSport(Clone)").name);
-		Do("click TuningCtrl OnBtnPart 1");
+		Do("click Canvas/OldTuning/Parts/Cell2");
 		Assert.Null(F("BumperSport(Clone)"));
 		Assert.Equal("carbon", Mat("BumperCarbon(Clone)").mainTexture.name);
-		Do("click TuningCtrl SetCurCarIndex 1");
-		Do("click TuningCtrl OnBtnCategory 0");
+		Do("click Canvas/Next");
+		Do("click Canvas/OldTuning/Categories/Bumpers");
 		Assert.Contains("Cell0, Cell1 (hidden), Cell2 (hidden), Cell3", Do("show Canvas/OldTuning/Parts"));
+		Do("click Canvas/OldTuning/Parts/Cell3");
+		Assert.Same(Mat("Cars/Car2"), Mat("BumperWide(Clone)"));
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using ChartboostSDK;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 using static Game;
@@ -26,9 +27,9 @@ public class MenuTests
 		Assert.Equal("ads", Application.loadedLevelName);
 		Engine.Load("menu2");
 		Assert.DoesNotContain("AdColony", Do("wait 0.1"));
-		Do("click MAIN OnBtnGarage");
+		Do("click Canvas/Garage");
 		Do("wait 50");
-		Do("click MAIN OnBtnExit");
+		Do("click Canvas/Exit");
 		Assert.Contains("AdColony.IsVideoAvailable(acZoneGP)\nUnityAds.IsReady()\nChartboost.showInterstitial(MainMenu)", Do("wait 0.1").Replace("\r", ""));
 	}
 
@@ -47,11 +48,14 @@ public class MenuTests
 		// only the three failed rotation interstitials count
 		for (int i = 0; i < 3; i++)
 			Assert.StartsWith("AdColony", Ads());
-		AdColony.videoReady = true;
-		Assert.Equal("UnityAds.IsReady()|AdColony.IsVideoAvailable(acZoneGP)|AdColony.ShowVideoAd(acZoneGP)", Ads());
+		Advertisement.ready = true;
+		Assert.Equal("UnityAds.IsReady()|UnityAds.Show()", Ads());
 		Assert.Equal("", Ads());
 		Do("wait 1.1");
-		Assert.Equal("Chartboost.showInterstitial(MainMenu)", Ads());
+		for (int i = 0; i < 3; i++)
+			Assert.Equal("Chartboost.showInterstitial(MainMenu)", Ads());
+		AdColony.videoReady = true;
+		Assert.Equal("AdColony.IsVideoAvailable(acZoneGP)|AdColony.ShowVideoAd(acZoneGP)", Ads());
 		foreach (string s in new[] { "AdColony.IsV4VC", "UnityAdsHelper", "Chartboost.has", "AdColony.IsV4VC" })
 			Assert.StartsWith(s, L(() => a.ShowAdsRewardGas()));
 	}
@@ -70,7 +74,7 @@ public class MenuTests
 		Assert.Contains("AdColony.Configure", s);
 		Assert.Contains("Chartboost.cacheMoreApps(Default)", s);
 		Assert.DoesNotContain("UnityAds", s + L(() => a.ShowAds(Location.MainMenu)) + L(() => a.ShowAdsRewardGas()));
-		Assert.Contains("Chartboost.showMoreApps(Default)", Do("click MAIN OnBtnMore"));
+		Assert.Contains("Chartboost.showMoreApps(Default)", Do("click Canvas/More"));
 	}
 
 	[Fact]
@@ -80,15 +84,24 @@ public class MenuTests
 		Engine.Load("garage");
 		Do("wait 0.1");
 		Text money = F("Canvas/Money").GetComponent<Text>();
-		Do("click MAIN OnBtnShowRewardedVideo");
+		void Video() { Do("click Canvas/FreeCoins"); Do("click Canvas/DialogFreeCoins/Video"); }
+		Video();
 		Assert.True(F("Canvas/DialogNoVideo").activeSelf);
+		Assert.False(F("Canvas/DialogFreeCoins").activeSelf);
 		Assert.Equal("$0", money.text);
+		Do("click Canvas/DialogNoVideo/OK");
+		// the rotation moves on each time: Unity Ads' turn falls back on AdColony, then Chartboost
 		AdColony.v4vcReady = true;
-		Do("click MAIN OnBtnShowRewardedVideo");
+		Video();
 		Assert.Equal("$1000", money.text);
 		Chartboost.rewardedVideoReady = true;
-		Do("click MAIN OnBtnShowRewardedVideo");
+		Video();
 		Assert.Equal("$2000", money.text);
+		AdColony.v4vcReady = Chartboost.rewardedVideoReady = false;
+		UnityAdsHelper.ready = true;
+		Video();
+		Assert.Equal("$3000", money.text);
+		Assert.False(F("Canvas/DialogNoVideo").activeSelf);
 	}
 
 	[Fact]
@@ -101,26 +114,30 @@ public class MenuTests
 		Do("wait 4");
 		Assert.InRange(X("Canvas/MoreGames/Slider"), 100, 140);
 		string pub = "Opened URL https://play.google.com/store/apps/developer?id=Example+Games";
-		Assert.Contains(pub, Do("click MAIN OnBtnMore"));
-		Assert.Contains(pub, Do("click MAIN TryOurGames"));
-		Assert.Contains("Opened URL https://play.google.com/store/apps/details?id=com.example.parking", Do("click Canvas/MoreGames OnBtnApp 0"));
-		Assert.Contains("Google Play Game Link not defined", Do("click Canvas/MoreGames OnBtnApp 2"));
-		Assert.Contains("Something Wrong", Do("click Canvas/MoreGames OnBtnApp 5"));
+		Assert.Contains(pub, Do("click Canvas/More"));
+		Do("click Canvas/Exit");
+		Assert.Contains(pub, Do("click Canvas/QuitDialog/TryOurGames"));
+		Assert.Contains("Opened URL https://play.google.com/store/apps/details?id=com.example.parking", Do("click Canvas/MoreGames/Slider/App0"));
+		Assert.Contains("Google Play Game Link not defined", Do("click Canvas/MoreGames/Slider/App2"));
+		Assert.Contains("Something Wrong", Do("click Canvas/MoreGames/Slider/App3"));
 	}
 
 	[Fact]
 	public void MainMenu()
 	{
 		Start("menu2");
-		Assert.Contains("Opened URL https://play.google.com/store/apps/details?id=com.example.citycar", Do("click MAIN OnBtnRate"));
-		Assert.Contains("Opened URL https://www.facebook.com/examplegames", Do("click MAIN OnBtnJoin"));
-		Assert.Contains("Opened URL https://vk.com/examplegames", Do("click MAIN OnBtnJoin2"));
+		Assert.Contains("Opened URL https://play.google.com/store/apps/details?id=com.example.citycar", Do("click Canvas/Rate"));
+		Assert.Contains("Opened URL https://www.facebook.com/examplegames", Do("click Canvas/Join"));
+		Assert.Contains("Opened URL https://vk.com/examplegames", Do("click Canvas/Join2"));
 		F("MAIN").GetComponent<MainMenuController>().socialGroupLink2 = "";
-		Assert.Equal("Social Group Link not defined", Do("click MAIN OnBtnJoin2").Trim());
-		Do("click MAIN OnBtnExit");
-		Assert.True(F("Canvas/QuitDialog").activeSelf);
+		Assert.Equal("Social Group Link not defined", Do("click Canvas/Join2").Trim());
+		Assert.Contains("cannot be pressed", Do("click Canvas/QuitDialog/Yes"));
+		Do("click Canvas/Exit");
+		Do("click Canvas/QuitDialog/No");
+		Assert.False(F("Canvas/QuitDialog").activeSelf);
+		Do("click Canvas/Exit");
 		Assert.False(Engine.quit);
-		Do("click MAIN ExitFromGame");
+		Do("click Canvas/QuitDialog/Yes");
 		Assert.True(Engine.quit);
 	}
 
@@ -146,10 +163,9 @@ public class MenuTests
 	public void LoadingScreen()
 	{
 		Start("ads");
-		AdsManager.Instance.adsInLoading = true;
 		Chartboost.interstitialReady = true;
 		Do("wait 50.1");
-		Do("click MAIN OnBtnFreeRide");
+		Do("click Canvas/FreeRide");
 		Do("wait 2.1");
 		Assert.Equal("loading", Application.loadedLevelName);
 		Assert.Contains("didCloseInterstitial(MainMenu)\nLoaded scene city", Do("wait 3").Replace("\r", ""));
@@ -174,13 +190,13 @@ public class MenuTests
 	public void LevelSelect()
 	{
 		Start("menu2");
-		Do("click MAIN OnBtnPlay");
+		Do("click Canvas/Play");
 		Do("wait 0.1");
 		GameObject l2 = F("Canvas/Level2");
 		Assert.False(l2.GetComponent<Button>().interactable);
 		Assert.True(F("Canvas/Level2/Lock").activeSelf);
-		Assert.Contains("cannot be pressed", Do("click Canvas/Level2 OnBtnLevel"));
-		Do("click Canvas/Level1 OnBtnLevel");
+		Assert.Contains("cannot be pressed", Do("click Canvas/Level2"));
+		Do("click Canvas/Level1");
 		Do("wait 1");
 		Assert.False(l2.activeSelf);
 		Assert.InRange(X("Canvas/Level1"), -110, -90);
@@ -198,8 +214,8 @@ public class MenuTests
 		Start("menu2");
 		Assert.True(F("Canvas/Controls/GSensor").GetComponent<Toggle>().isOn);
 		Recv r = F("MAIN").AddComponent<Recv>();
-		Do("click Canvas/Controls OnSelectControls 1");
-		Do("click Canvas/Controls OnBtnOkSelectedControls");
+		Do("click Canvas/Controls/Arrows");
+		Do("click Canvas/Controls/OK");
 		Assert.Equal(1, r.type);
 		Engine.Load("menu2");
 		Do("wait 0.1");
@@ -222,7 +238,7 @@ public class MenuTests
 	public void MenuEffects()
 	{
 		Start("menu2");
-		Do("click MAIN OnBtnExit");
+		Do("click Canvas/Exit");
 		Assert.EndsWith("QuitDialog", Do("show Canvas").Trim());
 		Do("wait 1");
 		Assert.InRange(F("Canvas/Play").transform.localScale.x, 1.09f, 1.1f);

@@ -22,7 +22,7 @@ public class RaceTests
 		Has("CpController", "CP1_1 (hidden), CP1_2, CP1_3 (hidden)");
 		Game.Do("move PlayerCar 3 0 20");
 		Game.Do("speed PlayerCar 5 0 5");
-		Game.Do("click MAIN OnBtnResetCar");
+		Game.Do("click Canvas/ResetBtn");
 		Has("PlayerCar", "position (0, 0, 15)");
 		Game.Do("move PlayerCar 0 0 30");
 		Game.Do("move PlayerCar 0 0 45");
@@ -39,11 +39,18 @@ public class RaceTests
 		Game.Start("race2");
 		Game.Do("move PlayerCar -30 0 10");
 		Has("CpController", "CP2_1, CP2_2 (hidden)");
-		Game.Do("click MAIN OnBtnResetCar");
+		// no checkpoint passed yet: the car stays
+		Assert.DoesNotContain("Error", Game.Do("click Canvas/ResetBtn"));
 		Has("PlayerCar", "position (-30, 0, 10)");
 		Game.Do("wait 61");
 		Assert.Equal("Ended", Timer());
 		Has("Canvas/FloatingMessage(Clone)", "YOU LOSE");
+		// too late: the checkpoints passed now neither win nor open the next level
+		foreach (int x in new[] { -15, -30, -45 })
+			Game.Do("move PlayerCar " + x + " 0 10");
+		Has("CpController", "CP2_3 (hidden)");
+		foreach (Transform t in Engine.Find("Canvas").transform)
+			Assert.NotEqual(Strings.playerWin, t.GetComponent<Text>()?.text);
 		Assert.False(PlayerPrefs.HasKey("race2Complete"));
 	}
 }

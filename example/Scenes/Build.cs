@@ -23,6 +23,17 @@ static class Build
 		return go;
 	}
 
+	// A call the scene wires to a button's onClick (a toggle's onValueChanged): a public method of a
+	// script on target with an optional argument, or "SetActive" of target.
+	public static GameObject Wire(GameObject widget, GameObject target, string method, object argument = null)
+	{
+		Button b = widget.GetComponent<Button>();
+		(b != null ? b.onClick : widget.GetComponent<Toggle>().onValueChanged).AddPersistentListener(target, method, argument);
+		return widget;
+	}
+
+	public static GameObject Kid(GameObject parent, string name) { return parent.transform.FindChild(name).gameObject; }
+
 	// A box collider of the given size on go.
 	public static Collider Box(GameObject go, float size = 1f, bool trigger = false)
 	{

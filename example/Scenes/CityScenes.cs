@@ -34,10 +34,9 @@ public static class CityScenes
 		GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
 		gui.moneyTxt = Label("MoneyTxt", canvas);
 		gui.timerTxt = Label("TimerTxt", canvas);
-		gui.enterExitCarBtn = Btn("EnterExitBtn", canvas, "btn_enter_exit", false).gameObject;
-		gui.buyBtn = Btn("BuyBtn", canvas, "btn_buy", false).gameObject;
-		Btn("ResetBtn", canvas, "btn_reset");
-		Btn("HelpModeBtn", canvas, "btn_help");
+		gui.enterExitCarBtn = Btn("EnterExitBtn", canvas, "btn_enter_exit", main, "OnBtnEnterExitCar", active: false);
+		gui.buyBtn = Btn("BuyBtn", canvas, "btn_buy", main, "OnBtnBuy", active: false);
+		Btn("ResetBtn", canvas, "btn_reset", main, "OnBtnResetCar");
 		gui.helpImage = Img("HelpImage", canvas, null, false);
 		gui.penaltyDialog = Dialog("PenaltyDialog", canvas, "Tinted windows: pay the fine");
 		gui.bribeDialog = Dialog("BribeDialog", canvas, "Pay the policeman less?");
@@ -45,7 +44,7 @@ public static class CityScenes
 		msg.gameObject.AddComponent<FloatingMessages>();
 		gui.floatingMessage = msg.gameObject;
 		gui.carServiceGui = Ui("CarServiceGui", canvas, false);
-		Btn("RepairBtn", gui.carServiceGui, "btn_repair");
+		Btn("RepairBtn", gui.carServiceGui, "btn_repair", gui.carServiceGui, "Repair");
 		CarRepair repair = gui.carServiceGui.AddComponent<CarRepair>();
 		repair.price = 100;
 
@@ -59,6 +58,7 @@ public static class CityScenes
 		repair.car = car;
 		body = Cars.Tunable("Car1", car);
 		body.AddComponent<InitCar>().tuningCtrl2 = Obj("TuningController2").AddComponent<TuningController2>();
+		Btn("HelpModeBtn", canvas, "btn_help", body, "OnBtnInteractiveHelperHighlight");
 
 		Interactive ia = body.AddComponent<Interactive>();
 		ia.myLayerMask = 1 << Handles;
@@ -117,9 +117,9 @@ public static class CityScenes
 		l2.lights = new[] { Lamp("HeadlightL", body, -0.6f, 1.4f, "headlight"), Lamp("HeadlightR", body, 0.6f, 1.4f, "headlight") };
 		l2.leftLights = new[] { Lamp("BlinkerLF", body, -0.8f, 1.4f, "blinker", false), Lamp("BlinkerLR", body, -0.8f, -1.4f, "blinker", false) };
 		l2.rightLights = new[] { Lamp("BlinkerRF", body, 0.8f, 1.4f, "blinker", false), Lamp("BlinkerRR", body, 0.8f, -1.4f, "blinker", false) };
-		l2.btnFrontLight = Btn("FrontLightBtn", canvas, "btn_light");
-		l2.btnLeftBlink = Btn("LeftBlinkBtn", canvas, "btn_left");
-		l2.btnRightBlink = Btn("RightBlinkBtn", canvas, "btn_right");
+		l2.btnFrontLight = Btn("FrontLightBtn", canvas, "btn_light", body, "OnBtnFrontLight").GetComponent<Image>();
+		l2.btnLeftBlink = Btn("LeftBlinkBtn", canvas, "btn_left", body, "OnBtnOnLeftLight").GetComponent<Image>();
+		l2.btnRightBlink = Btn("RightBlinkBtn", canvas, "btn_right", body, "OnBtnOnRightLight").GetComponent<Image>();
 		l2.btnColorFrontLightOn = Color.yellow;
 		l2.btnColorFrontLightOff = Color.white;
 		l2.btnColorLeftBlinkOn = Color.green;
@@ -144,9 +144,11 @@ public static class CityScenes
 		gas.level.gameObject.AddComponent<GuiDoScale>().scale = new Vector3(0.2f, 0.2f, 0);
 		gas.normalLevelColor = Color.white;
 		gas.lowLevelColor = Color.red;
-		gas.refuelWithCansDialog = Dialog("RefuelDialog", canvas, "Refuel with your cans? Watch a video");
+		gas.refuelWithCansDialog = Dialog("RefuelDialog", canvas, "Refuel with your cans? Watch a video", body, "OnBtnRefuel");
+		Wire(Kid(gas.refuelWithCansDialog, "OkBtn"), gas.refuelWithCansDialog, "SetActive", false);
+		Btn("CloseBtn", gas.refuelWithCansDialog, "btn_close", gas.refuelWithCansDialog, "SetActive", false);
 		gas.helpWhenFuelEnded = Img("FuelHelp", canvas, "help_fuel_ended", false).gameObject;
-		Btn("CansBtn", canvas, "btn_cans");
+		Btn("CansBtn", canvas, "btn_cans", body, "RefuelWithCans");
 
 		GameObject needle = Obj("Speedometr", body, 0, 0.8f, 0.7f);
 		needle.AddComponent<SpriteRenderer>().sprite = Build.Sprite("needle");
@@ -170,10 +172,11 @@ public static class CityScenes
 		l.spotlight1.SetActive(false);
 		l.spotlight2.SetActive(false);
 		l.horn = Clip("horn");
-		l.btnLeftLight = Btn("LampLeftBtn", canvas, "btn_left");
-		l.btnRightLight = Btn("LampRightBtn", canvas, "btn_right");
-		l.btnEmergencyLight = Btn("LampHazardBtn", canvas, "btn_hazard");
-		l.btnFrontLight = Btn("LampFrontBtn", canvas, "btn_light");
+		l.btnLeftLight = Btn("LampLeftBtn", canvas, "btn_left", car, "OnLeftLight").GetComponent<Image>();
+		l.btnRightLight = Btn("LampRightBtn", canvas, "btn_right", car, "OnRightLight").GetComponent<Image>();
+		l.btnEmergencyLight = Btn("LampHazardBtn", canvas, "btn_hazard", car, "EmergencyLight").GetComponent<Image>();
+		l.btnFrontLight = Btn("LampFrontBtn", canvas, "btn_light", car, "FrontLight").GetComponent<Image>();
+		Btn("HornBtn", canvas, "btn_horn", car, "Horn");
 		l.leftLightColor = l.rightLightColor = Color.green;
 		l.emergencyLightColor = Color.red;
 		l.frontLightColor = Color.yellow;
@@ -213,7 +216,7 @@ public static class CityScenes
 	static void City()
 	{
 		GameObject body;
-		Common(false, out body);
+		GUIController gui = Common(false, out body).GetComponent<GUIController>();
 
 		// The car service: the car stops at CarStop, the walking player goes to the Counter
 		GameObject cs = Obj("CarService", null, 40, 0, 0);
@@ -237,7 +240,9 @@ public static class CityScenes
 		police.policeMan = Mesh(Obj("Policeman", po, 3, 0, 2), "policeman").gameObject;
 		Stop(po, "PolicemanPlace", 3, 2, "PlayerFPS", "PlayerFpsInPlace", 1.5f);
 		police.marketPlace = Obj("MarketPlace", po, 3, 0, -2);
-		Btn("TintBtn", police.marketPlace, "btn_tint_off");
+		Btn("TintBtn", police.marketPlace, "btn_tint_off", body, "TintingOff");
+		Wire(Kid(gui.penaltyDialog, "OkBtn"), po, "OnBtnPenaltyAccept");
+		Wire(Kid(gui.bribeDialog, "OkBtn"), po, "OnBtnBribeAccept");
 		GameObject lights = Obj("PoliceLights", null, 62, 2, -1);
 		Blinker blinker = lights.AddComponent<Blinker>();
 		blinker.redBlink = Mesh(Obj("Red", lights), "red_light").gameObject;
@@ -341,18 +346,20 @@ public static class CityScenes
 		s.method = method;
 	}
 
-	static Image Btn(string name, GameObject parent, string sprite, bool active = true)
+	// A button and what its onClick sends to target (none without a method).
+	static GameObject Btn(string name, GameObject parent, string sprite, GameObject target = null, string method = null, object argument = null, bool active = true)
 	{
-		Image i = Img(name, parent, sprite, active);
-		i.gameObject.AddComponent<Button>();
-		return i;
+		GameObject b = Img(name, parent, sprite, active).gameObject;
+		b.AddComponent<Button>();
+		return method == null ? b : Wire(b, target, method, argument);
 	}
 
-	static GameObject Dialog(string name, GameObject canvas, string text)
+	// A hidden dialog with its text and an OK button.
+	static GameObject Dialog(string name, GameObject canvas, string text, GameObject target = null, string method = null)
 	{
 		GameObject d = Ui(name, canvas, false);
 		Label("Text", d, text);
-		Btn("OkBtn", d, "btn_ok");
+		Btn("OkBtn", d, "btn_ok", target, method);
 		return d;
 	}
 }

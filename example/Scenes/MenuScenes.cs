@@ -27,19 +27,21 @@ public static class MenuScenes
 		return main;
 	}
 
-	// A button with its image; what its onClick sends is the host's `click`.
-	static GameObject Btn(string name, GameObject parent, bool active = true)
+	// A button with its image, and what its onClick sends to target (none without a method).
+	static GameObject Btn(string name, GameObject parent, GameObject target = null, string method = null, object argument = null)
 	{
-		GameObject b = Build.Img(name, parent, "btn_" + name.ToLower(), active).gameObject;
+		GameObject b = Build.Img(name, parent, "btn_" + name.ToLower()).gameObject;
 		b.AddComponent<Button>();
-		return b;
+		return method == null ? b : Build.Wire(b, target, method, argument);
 	}
 
+	// A hidden dialog; its last button closes it.
 	static GameObject Dialog(string name, GameObject parent, params string[] buttons)
 	{
 		GameObject d = Build.Img(name, parent, "dialog", false).gameObject;
 		foreach (string b in buttons)
 			Btn(b, d);
+		Build.Wire(Build.Kid(d, buttons[buttons.Length - 1]), d, "SetActive", false);
 		return d;
 	}
 
@@ -62,6 +64,7 @@ public static class MenuScenes
 		a.unityadsZoneV4VC_GP = "rewardedVideoZone";
 		a.unityadsGameId_AppStore = "1000002";
 		a.unityadsZoneV4VC_AppStore = "rewardedVideoZone";
+		a.adsInLoading = true;
 		a.levelName = "logo1";
 		a.autoLoadNextScene = true;
 	}
@@ -91,11 +94,13 @@ public static class MenuScenes
 		GameObject main = MainObj();
 		GameObject canvas = Canvas();
 		Build.Img("Background", canvas, "menu_bg");
-		GameObject quit = Dialog("QuitDialog", canvas, "Yes", "No");
+		GameObject quit = Dialog("QuitDialog", canvas, "Yes", "TryOurGames", "No");
 		quit.AddComponent<BringToTop>();
-		Btn("Play", canvas).AddComponent<GuiDoScale>().scale = new Vector3(0.1f, 0.1f, 0);
-		foreach (string b in new[] { "FreeRide", "Garage", "More", "Rate", "Join", "Join2", "Exit" })
-			Btn(b, canvas);
+		Build.Wire(Build.Kid(quit, "Yes"), main, "ExitFromGame");
+		Build.Wire(Build.Kid(quit, "TryOurGames"), main, "TryOurGames");
+		foreach (string b in new[] { "Play", "FreeRide", "Garage", "More", "Rate", "Join", "Join2", "Exit" })
+			Btn(b, canvas, main, "OnBtn" + b);
+		Build.Kid(canvas, "Play").AddComponent<GuiDoScale>().scale = new Vector3(0.1f, 0.1f, 0);
 
 		MainMenuController m = main.AddComponent<MainMenuController>();
 		m.playLevel = "levels";
@@ -110,10 +115,10 @@ public static class MenuScenes
 
 		GameObject controls = Build.Ui("Controls", canvas);
 		ToggleControls tc = controls.AddComponent<ToggleControls>();
-		tc.toggleGSensor = Tgl("GSensor", controls);
-		tc.toggleArrows = Tgl("Arrows", controls);
-		tc.toggleWheel = Tgl("Wheel", controls);
-		Btn("OK", controls);
+		tc.toggleGSensor = Tgl("GSensor", controls, 0);
+		tc.toggleArrows = Tgl("Arrows", controls, 1);
+		tc.toggleWheel = Tgl("Wheel", controls, 2);
+		Btn("OK", controls, controls, "OnBtnOkSelectedControls");
 
 		// the slider runs between x = -200 and 200 (left limit > right limit)
 		GameObject more = Build.Ui("MoreGames", canvas);
@@ -124,9 +129,12 @@ public static class MenuScenes
 		mg.leftSliderLimit = 200;
 		mg.rightSliderLimit = -200;
 		mg.sliderSpeed = 100;
-		mg.buttons = new[] { Btn("App0", slider), Btn("App1", slider), Btn("App2", slider) };
-		for (int i = 0; i < 3; i++)
+		// the last app has no identifier yet, and the fourth button no entry at all
+		mg.buttons = new GameObject[4];
+		for (int i = 0; i < 4; i++) {
+			mg.buttons[i] = Btn("App" + i, slider, more, "OnBtnApp", i);
 			mg.buttons[i].transform.localPosition = new Vector3(i * 250, 0, 0);
+		}
 		mg.appBundleIdentifier = new[] { "com.example.parking", "com.example.drift", "" };
 
 		GameObject glow = Build.Obj("Glow", null, 0, 1, 5);
@@ -134,11 +142,12 @@ public static class MenuScenes
 		glow.AddComponent<FadeDisplay>();
 	}
 
-	static GameObject Tgl(string name, GameObject parent)
+	// A toggle choosing a control type.
+	static GameObject Tgl(string name, GameObject parent, int type)
 	{
 		GameObject t = Build.Ui(name, parent);
 		t.AddComponent<Toggle>();
-		return t;
+		return Build.Wire(t, parent, "OnSelectControls", type);
 	}
 
 	static void Levels()
@@ -155,6 +164,7 @@ public static class MenuScenes
 	static void LevelBtn(string name, GameObject parent, float x, string level, string openedBy)
 	{
 		GameObject b = Btn(name, parent);
+		Build.Wire(b, b, "OnBtnLevel");
 		b.tag = "LevelButton";
 		b.transform.localPosition = new Vector3(x, 50, 0);
 		Level l = b.AddComponent<Level>();
@@ -182,16 +192,18 @@ public static class MenuScenes
 		GarageGUIController gui = main.AddComponent<GarageGUIController>();
 		gui.moneyTxt = Build.Label("Money", canvas, "0");
 		foreach (string b in new[] { "Prev", "Next", "Exit", "FreeCoins" })
-			Btn(b, canvas);
-		gui.selectBtn = Btn("Select", canvas);
+			Btn(b, canvas, main, "OnBtn" + b);
+		gui.selectBtn = Btn("Select", canvas, main, "OnBtnSelect");
 		gui.selectLbl = Build.Label("Selected", canvas, "selected").gameObject;
 		gui.priceLbl = Build.Label("Price", canvas).gameObject;
-		gui.buyBtn = Btn("Buy", canvas);
+		gui.buyBtn = Btn("Buy", canvas, main, "OnBtnBuy");
 		gui.lockIcon = Build.Img("Lock", canvas, "lock").gameObject;
 		gui.dialogBuying = Dialog("DialogBuying", canvas, "Yes", "No");
+		Build.Wire(Build.Wire(Build.Kid(gui.dialogBuying, "Yes"), main, "PlayerBuyCar"), gui.dialogBuying, "SetActive", false);
 		gui.dialogNoMoney = Dialog("DialogNoMoney", canvas, "OK");
 		gui.dialogNoVideo = Dialog("DialogNoVideo", canvas, "OK");
 		gui.dialogFreeCoins = Dialog("DialogFreeCoins", canvas, "Video", "Close");
+		Build.Wire(Build.Wire(Build.Kid(gui.dialogFreeCoins, "Video"), gui.dialogFreeCoins, "SetActive", false), main, "OnBtnShowRewardedVideo");
 		PlayerMoney pm = main.AddComponent<PlayerMoney>();
 		pm.withSound = true;
 		pm.preface = "$";
@@ -199,12 +211,14 @@ public static class MenuScenes
 		ap.loc = Location.Garage;
 		ap.timeToShowAds = 30;
 
-		// TuningController2's panels: a button per category of Cars.Tunable, a cell per part (+1 for the original), the colours
+		// TuningController2's panels: a button per category of Cars.Tunable and one for the original
+		// part, a cell per part (cell 0, which the script never shows, stands for the original), the colours
 		TuningController2 t2 = Build.Obj("Tuning").AddComponent<TuningController2>();
 		t2.isGarage = true;
-		t2.categoriesPanel = Panel("Categories", canvas, "Spoiler", "Stripes", "Height", "Rims").transform;
-		t2.partsPanel = Panel("Parts", canvas, "Cell0", "Cell1").transform;
-		t2.colorPanel = Panel("Colors", canvas, "Red", "Blue", "Green").transform;
+		t2.categoriesPanel = Panel("Categories", canvas, t2, "OnBtnCategory", new[] { 0, 3, 5, 7 }, "Spoiler", "Stripes", "Height", "Rims").transform;
+		Btn("Original", t2.categoriesPanel.gameObject, t2.gameObject, "OnBtnPart", -1);	// the chosen category's original part
+		t2.partsPanel = Panel("Parts", canvas, t2, "OnBtnPart", new[] { -1, 0 }, "Cell0", "Cell1").transform;
+		t2.colorPanel = Panel("Colors", canvas, t2, "OnBtnColor", new[] { 0, 1, 2 }, "Red", "Blue", "Green").transform;
 
 		GameObject root = Build.Obj("Cars");
 		GameObject[] cars = { Cars.Tunable("Car1", root), Cars.Tunable("Car2", root), Cars.Tunable("Car3", root) };
@@ -233,9 +247,10 @@ public static class MenuScenes
 		// the older tuning by car index: two bumpers for car 0 (one textured), one for car 1
 		GameObject old = Build.Ui("OldTuning", canvas);
 		TuningController tc = Build.Obj("TuningCtrl").AddComponent<TuningController>();
+		g.tuningCtrl = tc;
 		tc.categories = new[] { "Bumpers", "Skirts", "Hoods", "Roofs", "Exhausts" };
-		tc.categoriesPanel = Panel("Categories", old, tc.categories).transform;
-		tc.partsPanel = Panel("Parts", old, "Cell0", "Cell1", "Cell2", "Cell3").transform;
+		tc.categoriesPanel = Panel("Categories", old, tc, "OnBtnCategory", new[] { 0, 1, 2, 3, 4 }, tc.categories).transform;
+		tc.partsPanel = Panel("Parts", old, tc, "OnBtnPart", new[] { -1, 0, 1, 2 }, "Cell0", "Cell1", "Cell2", "Cell3").transform;
 		tc.tuningPart = new[] {
 			Def(0, 0, 0, Part("BumperSport", null)),
 			Def(0, 1, 0, Part("BumperCarbon", "carbon")),
@@ -243,11 +258,12 @@ public static class MenuScenes
 		};
 	}
 
-	static GameObject Panel(string name, GameObject parent, params string[] buttons)
+	// A panel of buttons, button i sending method with args[i] to the script's object.
+	static GameObject Panel(string name, GameObject parent, MonoBehaviour script, string method, int[] args, params string[] buttons)
 	{
 		GameObject p = Build.Ui(name, parent);
-		foreach (string b in buttons)
-			Btn(b, p);
+		for (int i = 0; i < buttons.Length; i++)
+			Btn(buttons[i], p, script.gameObject, method, args[i]);
 		return p;
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the AdColony SDK: no video unless a test says one is ready (videoReady, v4vcReady).
+// Stand-in for the AdColony SDK: no video unless a test or the host says one is ready (videoReady, v4vcReady).
 using System;
 using UnityEngine;
 

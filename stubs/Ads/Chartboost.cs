@@ -1,4 +1,4 @@
-// Stand-in for the Chartboost SDK: no ad unless a test says one is ready (interstitialReady, rewardedVideoReady).
+// Stand-in for the Chartboost SDK: no ad unless a test or the host says one is ready (interstitialReady, rewardedVideoReady).
 using System;
 using UnityEngine;
 
@@ -14,7 +14,7 @@ namespace ChartboostSDK {
 
 	public static class Chartboost {
 		public static bool interstitialReady, rewardedVideoReady;
-		public static float adSeconds = 5;
+		const float adSeconds = 5;
 		public static event Action<CBLocation> didCloseInterstitial, didDisplayInterstitial, didClickInterstitial;
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
@@ -22,7 +22,6 @@ namespace ChartboostSDK {
 		static Chartboost() {
 			Engine.reset += () => {
 				interstitialReady = rewardedVideoReady = false;
-				adSeconds = 5;
 				didCloseInterstitial = didDisplayInterstitial = didClickInterstitial = null;
 				didFailToLoadInterstitial = null;
 				didCompleteRewardedVideo = null;

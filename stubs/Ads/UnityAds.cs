@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads and its helper script: no ad unless a test says one is ready (ready).
+// Stand-in for Unity Ads and its helper script: no ad unless a test or the host says one is ready (ready).
 using System;
 using UnityEngine;
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -208,15 +207,14 @@ public static class Application
 	public static void Quit() => Engine.quit = true;
 }
 
-// In memory for the process; Engine.Reset clears them.
+// In memory; the host may read and fill them (Engine.prefs); Engine.Reset clears them.
 public static class PlayerPrefs
 {
 	static Dictionary<string, object> p => Engine.prefs;
 	public static bool HasKey(string key) => p.ContainsKey(key);
 	public static int GetInt(string key, int defaultValue = 0) => p.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 	public static float GetFloat(string key, float defaultValue = 0) => p.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-	// A number stored under the key comes back as its text.
-	public static string GetString(string key, string defaultValue = "") => p.TryGetValue(key, out object v) ? Convert.ToString(v, CultureInfo.InvariantCulture) : defaultValue;
+	public static string GetString(string key, string defaultValue = "") => p.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 	public static void SetInt(string key, int value) => p[key] = value;
 	public static void SetFloat(string key, float value) => p[key] = value;
 	public static void SetString(string key, string value) => p[key] = value;

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-// An axis-aligned box of size (world units) around the transform's position + center.
+// An axis-aligned box of size (world units) around the transform's position.
 public class Collider : Component
 {
-	public Vector3 size = Vector3.one, center;
+	public Vector3 size = Vector3.one;
 	public bool isTrigger;
-	internal Vector3 lo => transform.position + center - size / 2;
+	internal Vector3 lo => transform.position - size / 2;
 
 	// The Rigidbody that carries it (on its object or a parent).
 	internal Rigidbody body {
@@ -36,7 +36,6 @@ public struct Ray
 public struct RaycastHit
 {
 	public Collider collider;
-	public Vector3 point;
 	public float distance;
 }
 
@@ -66,7 +65,7 @@ public static class Physics
 			}
 			if (a <= b && !inside) {
 				any = true;
-				hit = new RaycastHit { collider = c, point = o + d * a, distance = a };
+				hit = new RaycastHit { collider = c, distance = a };
 			}
 		}
 		return any;
@@ -119,7 +118,7 @@ public static class Physics
 
 public class Camera : Behaviour
 {
-	public float fieldOfView = 60;	// vertical, in degrees
+	const float fieldOfView = 60;	// vertical, in degrees
 
 	// The first enabled camera on an active object tagged MainCamera.
 	public static Camera main {
@@ -130,7 +129,7 @@ public class Camera : Behaviour
 		}
 	}
 
-	float tan => (float)Math.Tan(fieldOfView * Math.PI / 360);
+	static float tan => (float)Math.Tan(fieldOfView * Math.PI / 360);
 	static float aspect => (float)Screen.width / Screen.height;
 
 	public Ray ScreenPointToRay(Vector3 p) => new Ray(transform.position,

@@ -61,9 +61,8 @@ public class AudioSource : Behaviour
 
 public class Animator : Behaviour
 {
-	Dictionary<string, bool> flags = new Dictionary<string, bool>();
+	public Dictionary<string, bool> flags = new Dictionary<string, bool>();	// for the host to print
 	public void SetBool(string name, bool value) => flags[name] = value;
-	public bool GetBool(string name) => flags.TryGetValue(name, out bool v) && v;
 	public static int StringToHash(string name)
 	{
 		int h = 0;

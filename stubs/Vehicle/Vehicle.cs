@@ -1,4 +1,5 @@
-// Stand-in for the car-physics package on the player's car: the meshes it deforms, and a bounce.
+// Stand-in for the car-physics package on the player's car: the meshes it deforms, a bounce, and
+// what it tells the car's scripts (moving backwards, slowing down).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,6 +7,24 @@ using UnityEngine;
 
 public class Vehicle : MonoBehaviour {
 	public List<MeshFilter> deformMeshes = new List<MeshFilter>();
+	bool rear, stop;
+	float lastSpeed;
+
+	// RearMove(bool) while the car moves backwards, StopMove(bool) while it slows down; each sent
+	// when it changes.
+	void Update() {
+		Vector3 v = GetComponent<Rigidbody>().velocity;
+		Tell("RearMove", ref rear, Vector3.Dot(v, transform.forward) < 0);
+		Tell("StopMove", ref stop, v.magnitude < lastSpeed);
+		lastSpeed = v.magnitude;
+	}
+
+	void Tell(string message, ref bool state, bool now) {
+		if (state != now) {
+			state = now;
+			SendMessage(message, now, SendMessageOptions.DontRequireReceiver);
+		}
+	}
 
 	public void SetDeformMeshes(MeshFilter mesh) {
 		deformMeshes.Add(mesh);
