@@ -1,5 +1,4 @@
 // Stand-in for the game engine's UI (UnityEngine.UI): images, texts, buttons and toggles; each puts a RectTransform on its object.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -51,9 +50,10 @@ public class UnityEvent
 			MonoBehaviour script = null;
 			MethodInfo m = null;
 			foreach (Component c in target.comps)
-				if (c is MonoBehaviour s && m == null && s.Find(method, argument) is MethodInfo f && f.IsPublic && f.GetParameters().Length == (argument == null ? 0 : 1)) {
+				if (c is MonoBehaviour s && s.Find(method, argument) is MethodInfo f && f.IsPublic && f.GetParameters().Length == (argument == null ? 0 : 1)) {
 					script = s;
 					m = f;
+					break;
 				}
 			if (m == null)
 				Debug.LogError("Missing method " + method + " on " + target.name);
