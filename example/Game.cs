@@ -94,6 +94,8 @@ public static class Game
 			Engine.Frame(Dt);
 			return;
 		case "click": case "touch": case "move": case "speed": case "show":
+			if (a[0] == "click" || a[0] == "touch")
+				Engine.StartAll();	// input reaches a scene after its scripts' Start
 			GameObject go = Engine.Find(a[1]);
 			if (go == null)
 				Print("No object " + a[1]);
@@ -111,11 +113,15 @@ public static class Game
 			Show(go, a[1]);
 			return;
 		case "click":
-			// as a finger presses it: only a shown, interactable button or toggle, running what
-			// the scene wired to it
+			// as a finger presses it: only a shown, interactable button or toggle, not under the
+			// top shown dialog that covers the screen (tagged "Dialog"), running what the scene wired to it
 			Button b = go.GetComponent<Button>();
 			Toggle tg = go.GetComponent<Toggle>();
-			if (!go.activeInHierarchy || (b == null ? tg == null : !b.interactable)) {
+			GameObject[] covers = GameObject.FindGameObjectsWithTag("Dialog");
+			Transform t = go.transform;
+			while (covers.Length > 0 && t != null && t.gameObject != covers[covers.Length - 1])
+				t = t.parent;
+			if (!go.activeInHierarchy || (b == null ? tg == null : !b.interactable) || t == null) {
 				Print(a[1] + " cannot be pressed");
 				return;
 			}

@@ -104,6 +104,7 @@ public class MouseOrbitImproved : MonoBehaviour
 						{
 							distance -= Vector2.Distance(touchZero.deltaPosition, touchOne.deltaPosition) * pinchSpeed/10;
 						}
+						distance = Mathf.Clamp(distance, minDistance, maxDistance);
 						lastDist = curDist;
 						ManualRotate();
 					}

@@ -13,8 +13,9 @@ public class GarageTests
 	[Fact]
 	public void GarageCars()
 	{
-		Start("garage");
-		Do("wait 0.1");
+		Start("menu");
+		Do("click Canvas/Garage");
+		Assert.Contains("Canvas/Buy cannot be pressed", Do("click Canvas/Buy"));
 		Assert.True(On("Canvas/Selected"));
 		Do("click Canvas/Prev");
 		Assert.True(On("Cars/Car3"));
@@ -33,6 +34,7 @@ public class GarageTests
 		Do("click Canvas/DialogBuying/No");
 		Assert.Equal("$1000", Txt("Canvas/Money"));
 		Do("click Canvas/Buy");
+		Assert.Contains("Canvas/Next cannot be pressed", Do("click Canvas/Next"));
 		Do("click Canvas/DialogBuying/Yes");
 		Assert.False(On("Canvas/DialogBuying"));
 		Assert.Equal("$500", Txt("Canvas/Money"));
@@ -185,7 +187,12 @@ public class GarageTests
 		Assert.Equal(10, cam.eulerAngles.x, 1);
 		Do("drag 0 -200");
 		Assert.Equal(80, cam.eulerAngles.x, 1);
+		MouseOrbitImproved orbit = F("Camera").GetComponent<MouseOrbitImproved>();
 		Do("pinch 10");
-		Assert.Equal(2.5f, F("Camera").GetComponent<MouseOrbitImproved>().distance, 3);
+		Assert.Equal(2.5f, orbit.distance, 3);
+		Do("pinch 20");
+		Assert.Equal(3f, orbit.distance, 3);
+		Do("pinch -60");
+		Assert.Equal(1f, orbit.distance, 3);
 	}
 }

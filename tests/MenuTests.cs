@@ -117,6 +117,7 @@ public class MenuTests
 		Assert.Contains(pub, Do("click Canvas/More"));
 		Do("click Canvas/Exit");
 		Assert.Contains(pub, Do("click Canvas/QuitDialog/TryOurGames"));
+		Do("click Canvas/QuitDialog/No");
 		Assert.Contains("Opened URL https://play.google.com/store/apps/details?id=com.example.parking", Do("click Canvas/MoreGames/Slider/App0"));
 		Assert.Contains("Google Play Game Link not defined", Do("click Canvas/MoreGames/Slider/App2"));
 		Assert.Contains("Something Wrong", Do("click Canvas/MoreGames/Slider/App3"));

@@ -35,10 +35,12 @@ public static class MenuScenes
 		return method == null ? b : Build.Wire(b, target, method, argument);
 	}
 
-	// A hidden dialog; its last button closes it.
+	// A hidden dialog over the whole screen: while shown, only its buttons can be pressed. Its last
+	// button closes it.
 	static GameObject Dialog(string name, GameObject parent, params string[] buttons)
 	{
 		GameObject d = Build.Img(name, parent, "dialog", false).gameObject;
+		d.tag = "Dialog";
 		foreach (string b in buttons)
 			Btn(b, d);
 		Build.Wire(Build.Kid(d, buttons[buttons.Length - 1]), d, "SetActive", false);

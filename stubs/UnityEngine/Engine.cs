@@ -68,12 +68,7 @@ public static class Engine
 		Time.t += Time.deltaTime;
 		Time.lvl += Time.deltaTime;
 		Time.real += dt;
-		// Start comes before a script's first physics message, as in the engine.
-		foreach (MonoBehaviour m in Scripts())
-			if (m.on && !m.started) {
-				m.started = true;
-				if (m.Call("Start") is IEnumerator e) m.StartCoroutine(e);
-			}
+		StartAll();
 		Physics.Step();
 		foreach (MonoBehaviour m in Scripts())
 			if (m.on && m.started) m.Call("Update");
@@ -92,6 +87,17 @@ public static class Engine
 		}
 		touches.Clear();
 		keysUp.Clear();
+	}
+
+	// Start of every enabled script not yet started: before its first physics message and before
+	// any input reaches it, as in the engine.
+	public static void StartAll()
+	{
+		foreach (MonoBehaviour m in Scripts())
+			if (m.on && !m.started) {
+				m.started = true;
+				if (m.Call("Start") is IEnumerator e) m.StartCoroutine(e);
+			}
 	}
 
 	// "A/B/C": a root named A (inactive ones too), then children by name.
