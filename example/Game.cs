@@ -58,7 +58,7 @@ public static class Game
 
 	static void Run(string[] a)
 	{
-		if (a.Length == 0 || a[0].StartsWith("#") || a[0] == "quit")
+		if (a.Length == 0 || a[0].StartsWith("#"))
 			return;
 		Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 		switch (a[0]) {
@@ -113,8 +113,9 @@ public static class Game
 			Show(go, a[1]);
 			return;
 		case "click":
-			// as a finger presses it: only a shown, interactable button or toggle, not under the
-			// top shown dialog that covers the screen (tagged "Dialog"), running what the scene wired to it
+			// as a finger presses it: only a shown, interactable button or toggle, and while a dialog
+			// that covers the screen (tagged "Dialog") is shown, only one inside it (the last built, when
+			// several are); running what the scene wired to it
 			Button b = go.GetComponent<Button>();
 			Toggle tg = go.GetComponent<Toggle>();
 			GameObject[] covers = GameObject.FindGameObjectsWithTag("Dialog");

@@ -32,6 +32,24 @@ static class Build
 		return widget;
 	}
 
+	public static GameObject Canvas() { return new GameObject("Canvas", typeof(RectTransform)); }
+
+	// The object the scripts find by the tag MAIN.
+	public static GameObject MainObj()
+	{
+		GameObject main = Obj("MAIN");
+		main.tag = "MAIN";
+		return main;
+	}
+
+	// A button and what its onClick sends to target (none without a method).
+	public static GameObject Btn(string name, GameObject parent, string sprite, GameObject target = null, string method = null, object argument = null, bool active = true)
+	{
+		GameObject b = Img(name, parent, sprite, active).gameObject;
+		b.AddComponent<Button>();
+		return method == null ? b : Wire(b, target, method, argument);
+	}
+
 	public static GameObject Kid(GameObject parent, string name) { return parent.transform.FindChild(name).gameObject; }
 
 	// A box collider of the given size on go.

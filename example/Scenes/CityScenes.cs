@@ -18,8 +18,7 @@ public static class CityScenes
 
 	static GameController Common(bool race, out GameObject body)
 	{
-		GameObject main = Obj("MAIN");
-		main.tag = "MAIN";
+		GameObject main = MainObj();
 		GameController game = main.AddComponent<GameController>();
 		GUIController gui = main.AddComponent<GUIController>();
 		PlayerMoney money = main.AddComponent<PlayerMoney>();
@@ -31,7 +30,7 @@ public static class CityScenes
 		ads.timeToShowAds = 60;
 
 		// The GUI
-		GameObject canvas = new GameObject("Canvas", typeof(RectTransform));
+		GameObject canvas = Canvas();
 		gui.moneyTxt = Label("MoneyTxt", canvas);
 		gui.timerTxt = Label("TimerTxt", canvas);
 		gui.enterExitCarBtn = Btn("EnterExitBtn", canvas, "btn_enter_exit", main, "OnBtnEnterExitCar", active: false);
@@ -344,14 +343,6 @@ public static class CityScenes
 		StopCollider s = go.AddComponent<StopCollider>();
 		s.tag = tag;
 		s.method = method;
-	}
-
-	// A button and what its onClick sends to target (none without a method).
-	static GameObject Btn(string name, GameObject parent, string sprite, GameObject target = null, string method = null, object argument = null, bool active = true)
-	{
-		GameObject b = Img(name, parent, sprite, active).gameObject;
-		b.AddComponent<Button>();
-		return method == null ? b : Wire(b, target, method, argument);
 	}
 
 	// A hidden dialog with its text and an OK button.

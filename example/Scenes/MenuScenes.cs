@@ -18,21 +18,10 @@ public static class MenuScenes
 		scenes["garage"] = Garage;
 	}
 
-	static GameObject Canvas() { return new GameObject("Canvas", typeof(RectTransform)); }
-
-	static GameObject MainObj()
-	{
-		GameObject main = Build.Obj("MAIN");
-		main.tag = "MAIN";
-		return main;
-	}
-
-	// A button with its image, and what its onClick sends to target (none without a method).
+	// A button with its image named after it, and what its onClick sends to target.
 	static GameObject Btn(string name, GameObject parent, GameObject target = null, string method = null, object argument = null)
 	{
-		GameObject b = Build.Img(name, parent, "btn_" + name.ToLower()).gameObject;
-		b.AddComponent<Button>();
-		return method == null ? b : Build.Wire(b, target, method, argument);
+		return Build.Btn(name, parent, "btn_" + name.ToLower(), target, method, argument);
 	}
 
 	// A hidden dialog over the whole screen: while shown, only its buttons can be pressed. Its last
@@ -74,7 +63,7 @@ public static class MenuScenes
 	// Each logo scene shows one image and loads the next.
 	static void Logo(int n)
 	{
-		GameObject logo = Build.Img("Logo", Canvas(), "logo" + n).gameObject;
+		GameObject logo = Build.Img("Logo", Build.Canvas(), "logo" + n).gameObject;
 		if (n == 1) {
 			ScreenFader f = logo.AddComponent<ScreenFader>();
 			f.nextLevelName = "logo2";
@@ -93,8 +82,8 @@ public static class MenuScenes
 
 	static void Menu()
 	{
-		GameObject main = MainObj();
-		GameObject canvas = Canvas();
+		GameObject main = Build.MainObj();
+		GameObject canvas = Build.Canvas();
 		Build.Img("Background", canvas, "menu_bg");
 		GameObject quit = Dialog("QuitDialog", canvas, "Yes", "TryOurGames", "No");
 		quit.AddComponent<BringToTop>();
@@ -154,8 +143,8 @@ public static class MenuScenes
 
 	static void Levels()
 	{
-		GameObject main = MainObj();
-		GameObject canvas = Canvas();
+		GameObject main = Build.MainObj();
+		GameObject canvas = Build.Canvas();
 		SelectLevelController s = main.AddComponent<SelectLevelController>();
 		s.selectLevelLbl = Build.Label("SelectLbl", canvas, "Select level").gameObject;
 		s.loadingLbl = Build.Label("LoadingLbl", canvas, "Loading...", false).gameObject;
@@ -178,7 +167,7 @@ public static class MenuScenes
 
 	static void Loading()
 	{
-		Build.Label("Loading", Canvas(), "Loading...");
+		Build.Label("Loading", Build.Canvas(), "Loading...");
 		GameObject loader = Build.Obj("Loader");
 		LevelLoader l = loader.AddComponent<LevelLoader>();
 		l.delay = 2;
@@ -189,8 +178,8 @@ public static class MenuScenes
 
 	static void Garage()
 	{
-		GameObject main = MainObj();
-		GameObject canvas = Canvas();
+		GameObject main = Build.MainObj();
+		GameObject canvas = Build.Canvas();
 		GarageGUIController gui = main.AddComponent<GarageGUIController>();
 		gui.moneyTxt = Build.Label("Money", canvas, "0");
 		foreach (string b in new[] { "Prev", "Next", "Exit", "FreeCoins" })
