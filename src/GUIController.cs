@@ -16,6 +16,12 @@ public class GUIController : MonoBehaviour
 	public Image helpImage;
 	public float helpTime = 3;
 	public GameObject floatingMessage;		// inactive template with Text and FloatingMessages
+	private Color moneyColor;				// the money text's own colour, restored after a flash
+
+	void Awake()
+	{
+		moneyColor = moneyTxt.color;
+	}
 
 	public void ShowMoney(string message)
 	{
@@ -31,7 +37,7 @@ public class GUIController : MonoBehaviour
 
 	IEnumerator ChangeColor(Color clr)
 	{
-		Color tmpColor = moneyTxt.color;
+		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
 		moneyTxt.color = tmpColor;

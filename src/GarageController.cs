@@ -36,7 +36,7 @@ public class GarageController : MonoBehaviour
 	void Update()
 	{
 		if (Input.GetKeyUp(KeyCode.Escape))
-			Application.LoadLevel(menuSceneName);
+			OnBtnExit();
 	}
 
 	// кнопка menu

@@ -18,8 +18,14 @@ public class GarageGUIController : MonoBehaviour
 	public GameObject dialogFreeCoins;
 
 	public Text moneyTxt;
+	private Color moneyColor;		// the money text's own colour, restored after a flash
 
 	string prefacePrice = "price : ";
+
+	void Awake()
+	{
+		moneyColor = moneyTxt.color;
+	}
 
 	// машина заблокирована
 	public void CarLocked(bool locked)
@@ -88,9 +94,8 @@ public class GarageGUIController : MonoBehaviour
 	// изменить цвет
 	IEnumerator ChangeColor(Color clr)
 	{
-		// The colour at start is restored after the delay; overlapping calls can capture the flash
-		// colour as the one to restore.
-		Color tmpColor = moneyTxt.color;
+		// The text's own colour is restored after the delay, also when flashes overlap.
+		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
 		moneyTxt.color = tmpColor;

@@ -51,7 +51,8 @@ public class Gasoline : MonoBehaviour
 			}
 			lowerThanThreshold = true;
 			level.color = lowLevelColor;
-			level.rectTransform.DOPlay();
+			if (gasoline > 0)
+				level.rectTransform.DOPlay();
 		}
 		else
 		{

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Keeps the Image fully opaque until showLogoDelay has passed, then fades it out and loads
+/// Fades the Image in until showLogoDelay has passed, then fades it out and loads
 /// nextLevelName once alpha drops to 0.01 or below.
 /// </summary>
 public class ScreenFader : MonoBehaviour {
@@ -29,11 +29,9 @@ public class ScreenFader : MonoBehaviour {
 
 	void Update () {
 		if(up) {
-			// The lerp factor grows with Time.time, so after the first second it is 1 or more and
-			// the colour jumps straight to the target.
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
 		} else {
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
 			if(image.color.a <= 0.01f) {
 				//look it risks being inaccurate so just a quick sanity check to make sure our fade is finished 
 				if (nextLevelName != null && !nextLevelName.Equals(string.Empty)) {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Starts on opaque black, jumps to opaque white, then after showLogoDelay fades to transparent and
+/// Starts on opaque black, blends to white, then after showLogoDelay fades to transparent and
 /// loads nextLevelName.
 /// </summary>
 public class ScreenFader1 : MonoBehaviour {
@@ -30,11 +30,9 @@ public class ScreenFader1 : MonoBehaviour {
 
 	void Update () {
 		if(up) {
-			// Because the factor is fadeSpeed times Time.time, the black start is replaced by
-			// white almost at once rather than blended slowly.
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
 		} else {
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
 			// The load repeats every frame while alpha stays low, until the scene actually
 			// changes.
 			if(image.color.a <= 0.01f) {

@@ -40,6 +40,7 @@ public class TuningController : MonoBehaviour {
 	private GarageController garageCtrl;
 
 	private int curPartIndex = -2;
+	private int partCategoryIndex;	// category that curPartIndex was chosen in
 	
 	void Awake () {
 		garageCtrl = GameObject.FindGameObjectWithTag("MAIN").GetComponent<GarageController>();
@@ -92,12 +93,13 @@ public class TuningController : MonoBehaviour {
 
 	public void OnBtnPart(int num) {
 		// -2 means nothing chosen yet; -1 means the stock part.
-		if ((curPartIndex != num) || (curPartIndex == -2)) {
+		if ((curPartIndex != num) || (curPartIndex == -2) || (partCategoryIndex != curCategoryIndex)) {
 			if (curPartIndex > -2) {
 				HideTuningPart();
 			}
 
 			curPartIndex = num;
+			partCategoryIndex = curCategoryIndex;
 			
 			if (curPartIndex == -1) {
 				ShowOriginalPart(true);

@@ -44,7 +44,11 @@ public class GarageTests
 		Engine.Load("garage");
 		Do("wait 0.1");
 		Assert.True(On("Cars/Car2") && On("Canvas/Selected") && !On("Canvas/Lock"));
+		Do("click Canvas/Colors/Green");
 		Assert.Contains("Loaded scene menu2", Do("key escape"));
+		Do("click Canvas/Garage");
+		Do("wait 0.1");
+		Assert.Equal(Color.green, Mat("Cars/Car2").color);
 	}
 
 	[Fact]
@@ -158,6 +162,10 @@ public class GarageTests
 		Assert.Contains("Cell0, Cell1, Cell2, Cell3 (hidden)", Do("show Canvas/OldTuning/Parts"));
 		Do("click Canvas/OldTuning/Parts/Cell1");
 		Assert.Equal("paint", Mat("BumperSport(Clone)").name);
+		Do("click Canvas/OldTuning/Categories/Skirts");
+		Do("click Canvas/OldTuning/Parts/Cell1");
+		Assert.NotNull(F("SkirtSport(Clone)"));
+		Do("click Canvas/OldTuning/Categories/Bumpers");
 		Do("click Canvas/OldTuning/Parts/Cell2");
 		Assert.Null(F("BumperSport(Clone)"));
 		Assert.Equal("carbon", Mat("BumperCarbon(Clone)").mainTexture.name);

@@ -147,13 +147,15 @@ public class MenuTests
 	{
 		Start("logo1");
 		Do("wait 1");
-		Assert.Equal(1, F("Canvas/Logo").GetComponent<Image>().color.a);
-		Assert.DoesNotContain("logo2", Do("wait 0.9"));
-		Assert.Contains("Loaded scene logo2", Do("wait 0.2"));
-		Assert.Equal(Color.white, F("Canvas/Logo").GetComponent<Image>().color);
-		Assert.Contains("Loaded scene logo3", Do("wait 2"));
-		Do("wait 1.5");
 		Image logo = F("Canvas/Logo").GetComponent<Image>();
+		Assert.InRange(logo.color.a, 0.6f, 0.9f);
+		Assert.DoesNotContain("logo2", Do("wait 1.5"));
+		Assert.InRange(logo.color.a, 0.2f, 0.6f);
+		Assert.Contains("Loaded scene logo2", Do("wait 2"));
+		Assert.InRange(F("Canvas/Logo").GetComponent<Image>().color.r, 0.3f, 0.8f);
+		Assert.Contains("Loaded scene logo3", Do("wait 3.5"));
+		Do("wait 1.4");
+		logo = F("Canvas/Logo").GetComponent<Image>();
 		Assert.InRange(logo.color.a, 0.9f, 1);
 		Do("wait 0.3");
 		Assert.InRange(logo.color.a, 0.2f, 0.6f);

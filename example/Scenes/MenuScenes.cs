@@ -235,7 +235,7 @@ public static class MenuScenes
 		orbit.minDistance = 1;
 		orbit.maxDistance = 3;
 
-		// the older tuning by car index: two bumpers for car 0 (one textured), one for car 1
+		// the older tuning by car index: two bumpers for car 0 (one textured), one for car 1, a skirt for car 0
 		GameObject old = Build.Ui("OldTuning", canvas);
 		TuningController tc = Build.Obj("TuningCtrl").AddComponent<TuningController>();
 		g.tuningCtrl = tc;
@@ -245,7 +245,8 @@ public static class MenuScenes
 		tc.tuningPart = new[] {
 			Def(0, 0, 0, Part("BumperSport", null)),
 			Def(0, 1, 0, Part("BumperCarbon", "carbon")),
-			Def(0, 2, 1, Part("BumperWide", null))
+			Def(0, 2, 1, Part("BumperWide", null)),
+			Def(1, 0, 0, Part("SkirtSport", null))
 		};
 	}
 
