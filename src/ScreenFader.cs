@@ -11,15 +11,15 @@ public class ScreenFader : MonoBehaviour {
 	public string nextLevelName;
 	private Image image;	
 	public float fadeSpeed = 1.5f;
-	private Color32 colorWhite = new Color32(255, 255, 255, 0);
-	private Color32 colorBlack = new Color32(255, 255, 255, 255);
+	private Color32 colorClear = new Color32(255, 255, 255, 0);
+	private Color32 colorWhite = new Color32(255, 255, 255, 255);
 	private bool up = true;
 	public float showLogoDelay = 5.0f;
 	
 	void Awake () {
 		image = GetComponent<Image>();
 		// Starts with alpha 0; the first Update frames pull it towards 255 while up is true.
-		image.color = colorWhite;
+		image.color = colorClear;
 		Invoke("ShowLogo", showLogoDelay);
 	}
 	
@@ -29,9 +29,9 @@ public class ScreenFader : MonoBehaviour {
 
 	void Update () {
 		if(up) {
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
-		} else {
 			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+		} else {
+			image.color = Color32.Lerp(image.color, colorClear, fadeSpeed * Time.deltaTime);
 			if(image.color.a <= 0.01f) {
 				//look it risks being inaccurate so just a quick sanity check to make sure our fade is finished 
 				if (nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
