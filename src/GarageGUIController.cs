@@ -95,9 +95,8 @@ public class GarageGUIController : MonoBehaviour
 	IEnumerator ChangeColor(Color clr)
 	{
 		// The text's own colour is restored after the delay, also when flashes overlap.
-		Color tmpColor = moneyColor;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 }
