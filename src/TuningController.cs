@@ -117,8 +117,8 @@ public class TuningController : MonoBehaviour {
 								foreach (Transform prefab in def.prefab) {
 									installedPart[curCategoryIndex].installedModel[i] = 
 										(Transform)Instantiate(prefab, car.position, car.rotation);
-									CarParts ci = car.GetComponent<CarParts>();
-									Material material = ci.material;
+									CarParts carParts = car.GetComponent<CarParts>();
+									Material material = carParts.material;
 									// Only untextured renderers take the car's material; textured
 									// ones keep their own.
 									if ((installedPart[curCategoryIndex].installedModel[i].renderer) 
